@@ -412,8 +412,12 @@ namespace ClubManagerInterface
 		/// <param name="pathToFile">the path to the Australian Soccer Clubs Data file</param>
 		public void LoadAscXmlDataFile(string pathToFile)
 		{
+			StartUpdatingData();
 			clubData = new ClubData();
+			clubData.HookupChildEvents();
+			clubData.ClubManagerDataChanged += new ClubData.ClubDataChangedEventHandler(DataUpdated);
 			AscXmlDataReader.ReadAscXmlData(pathToFile, clubData);
+			EndUpdatingData();
 			ClubDataHasChanged();
 			FilteredDataHasChanged();
 		}
@@ -565,11 +569,17 @@ namespace ClubManagerInterface
 		/// Adds a new member to the club list with default values.
 		/// Event handles the club data changed event.
 		/// </summary>
-		/// <returns>The newly created member.</returns>
+		/// <returns>The newly created member, or null when the licence check refused it.</returns>
 		public Member AddNewClubMember()
 		{
 			StartUpdatingData();
 			int index = clubData.Members.Add(new Member());
+			// The licence check refuses the member with -1: nothing was added.
+			if (index < 0)
+			{
+				EndUpdatingData();
+				return null;
+			}
 			Member member = clubData.Members[index];
 			member.Address.State = clubData.DefaultState;
 			member.Address.Country = clubData.DefaultCountry;

@@ -7,7 +7,6 @@ namespace ClubManagerInterface
 	using log4net;
 	using ClubManagerData;
 	using ClubManagerReporting;
-	using ClubManagerData.DataSets;
 	using ClubManagerData.Filters;
 
 	/// <summary>

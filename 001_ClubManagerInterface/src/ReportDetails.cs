@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using ClubManagerData.SharedData;
 using ClubManagerData.Filters;
 
 namespace ClubManagerInterface

@@ -33,6 +33,13 @@ namespace ClubManagerData
 		/// <summary>
 		/// Constructor. Note we never want to accept a null Asset type
 		/// </summary>
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public Asset()
+		{
+		}
+
 		public Asset(string assetName, AssetType assetType)
 		{
 			this.assetName = assetName;

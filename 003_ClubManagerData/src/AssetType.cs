@@ -25,6 +25,13 @@ namespace ClubManagerData
 		/// An event the programmer can respond to by registring to handle the event.
 		/// </summary>
 		public virtual event ClubDataChangedEventHandler ClubManagerDataChanged;
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public AssetType()
+		{
+		}
+
 		public AssetType(string assetTypeName)
 		{
 			this.assetTypeName = assetTypeName;

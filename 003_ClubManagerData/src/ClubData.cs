@@ -103,10 +103,12 @@ namespace ClubManagerData
 		{
 			get { return externalOrganisationsCollection; }
 		}
+		[System.Xml.Serialization.XmlIgnore]
 		public Hashtable Reports
 		{
 			get {return reports; }
 		}
+		[System.Xml.Serialization.XmlIgnore]
 		public Hashtable Invoices
 		{
 			get {return invoices;}
@@ -237,6 +239,46 @@ namespace ClubManagerData
 		}
 
 		#region Construcotrs and De-serialisation, ISerialisation Implementation
+		/// <summary>
+		/// An empty club. Child events are not hooked here: the owner calls HookupChildEvents once.
+		/// </summary>
+		public ClubData()
+		{
+			defaultMemberInformationCollection = new MemberInformationExtendedCollection();
+			members = new MembersExtendedCollection(defaultMemberInformationCollection);
+			resignedMembers = new MembersExtendedCollection(defaultMemberInformationCollection);
+			clubName = "";
+			defaultState = "";
+			defaultCountry = "";
+			membershipTypes = new MembershipTypesExtendedCollection();
+			assetTypesCollection = new AssetTypesExtendedCollection();
+			assetsCollection = new AssetsExtendedCollection();
+			externalOrganisationsCollection = new ExternalOrganisationsExtendedCollection();
+			reports = new Hashtable();
+			invoices = new Hashtable();
+		}
+
+		/// <summary>
+		/// Reads back every value GetObjectData writes. Events are not hooked; call HookupChildEvents.
+		/// </summary>
+		protected ClubData(SerializationInfo si, StreamingContext sc)
+		{
+			int version = si.GetInt32("classVersion");
+			members = (MembersExtendedCollection) si.GetValue("members", typeof(MembersExtendedCollection));
+			resignedMembers = (MembersExtendedCollection) si.GetValue("resignedMembers", typeof(MembersExtendedCollection));
+			clubName = si.GetString("clubName");
+			membershipTypes = (MembershipTypesExtendedCollection) si.GetValue("membershipTypes", typeof(MembershipTypesExtendedCollection));
+			assetTypesCollection = (AssetTypesExtendedCollection) si.GetValue("assetTypesCollection", typeof(AssetTypesExtendedCollection));
+			assetsCollection = (AssetsExtendedCollection) si.GetValue("assetsCollection", typeof(AssetsExtendedCollection));
+			defaultMemberInformationCollection = (MemberInformationExtendedCollection) si.GetValue("defaultMemberInformationCollection", typeof(MemberInformationExtendedCollection));
+			externalOrganisationsCollection = (ExternalOrganisationsExtendedCollection) si.GetValue("externalOrganisationsCollection", typeof(ExternalOrganisationsExtendedCollection));
+			defaultState = si.GetString("defaultState");
+			defaultCountry = si.GetString("defaultCountry");
+			reports = (Hashtable) si.GetValue("reports", typeof(Hashtable));
+			membershipTimeSpan = (System.TimeSpan) si.GetValue("membershipTimeSpan", typeof(System.TimeSpan));
+			invoices = (Hashtable) si.GetValue("invoices", typeof(Hashtable));
+		}
+
 		/// <summary>
 		/// The key names are the stored field names, so renaming one changes the saved format.
 		/// Event subscriptions are not written.

@@ -35,6 +35,13 @@ namespace ClubManagerData
 		private string surname;
 		private DateTime dob;
 
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public ChildMember()
+		{
+		}
+
 		public ChildMember(string firstName, string surname, DateTime dob)
 		{
 			this.firstName=firstName;

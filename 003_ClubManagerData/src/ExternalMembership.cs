@@ -146,6 +146,13 @@ namespace ClubManagerData
 		}
 
 		#region Construcotrs and De-serialisation, ISerialisation Implementation
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public ExternalMembership()
+		{
+		}
+
 		public ExternalMembership( ExternalOrganisation externalOrganisation, bool forPrimaryMember, ChildMember childMember, 
 			string membershipNumber, MembershipType externalMembershipType, DateTime validUntil, DateTime paidUntil )
 		{

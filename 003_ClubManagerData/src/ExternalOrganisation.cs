@@ -28,6 +28,13 @@ namespace ClubManagerData
 		/// <summary>
 		/// Starts with an empty membership type collection.
 		/// </summary>
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public ExternalOrganisation()
+		{
+		}
+
 		public ExternalOrganisation( string organisationName )
 		{
 			this.organisationName = organisationName; 

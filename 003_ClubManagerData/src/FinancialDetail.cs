@@ -24,6 +24,13 @@ namespace ClubManagerData
 		/// <summary>
 		/// Sets through the properties, but no handler can be attached yet, so no event is raised.
 		/// </summary>
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public FinancialDetail()
+		{
+		}
+
 		public FinancialDetail( DateTime paidUntil, string receiptNumber )
 		{
 			PaidUntil = paidUntil;

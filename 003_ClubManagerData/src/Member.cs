@@ -93,6 +93,11 @@ namespace ClubManagerData
 			{
 				return name;
 			}
+			// For XmlSerializer, which writes only properties it could also set; events are not hooked.
+			set
+			{
+				name = value;
+			}
 		}
 
 		public MemberAddress Address
@@ -101,6 +106,11 @@ namespace ClubManagerData
 			{
 				return address;
 			}
+			// For XmlSerializer, which writes only properties it could also set; events are not hooked.
+			set
+			{
+				address = value;
+			}
 		}
 
 		public MembershipDetails MembershipDetails
@@ -108,6 +118,11 @@ namespace ClubManagerData
 			get
 			{
 				return membershipDetails;
+			}
+			// For XmlSerializer, which writes only properties it could also set; events are not hooked.
+			set
+			{
+				membershipDetails = value;
 			}
 		}
 			
@@ -124,6 +139,11 @@ namespace ClubManagerData
 			get
 			{
 				return financialDetails;
+			}
+			// For XmlSerializer, which writes only properties it could also set; events are not hooked.
+			set
+			{
+				financialDetails = value;
 			}
 		}
 

@@ -26,6 +26,13 @@ namespace ClubManagerData
 		#region Constructors and Destructors
 
 		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public MemberInformation()
+		{
+		}
+
+		/// <summary>
 		/// Values are stored as given, null included, and no change event is raised during
 		/// construction.
 		/// </summary>

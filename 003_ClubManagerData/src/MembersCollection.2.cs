@@ -129,7 +129,7 @@ namespace ClubManagerData
 	}
 
 	[Serializable]
-	public class MembersExtendedCollection : CollectionBase, ISerializable
+	public class MembersExtendedCollection : CollectionBase, ICollection, ISerializable
 	{
 		public delegate void ClubDataChangedEventHandler(object sender, ClubManagerDataChangedEventArgs e);
 		/// <summary>

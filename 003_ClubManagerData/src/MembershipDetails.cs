@@ -1,5 +1,4 @@
 using System;
-using Brirolin.Utils;
 
 namespace ClubManagerData
 {
@@ -34,6 +33,13 @@ namespace ClubManagerData
 		/// <summary>
 		/// The type, number and notes stay null until set through their properties.
 		/// </summary>
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public MembershipDetails()
+		{
+		}
+
 		public MembershipDetails(DateTime dateJoined, DateTime dob)
 		{
 			this.dateJoined = dateJoined;

@@ -1,5 +1,4 @@
 using System;
-using Brirolin.Utils;
 
 namespace ClubManagerData
 {
@@ -33,6 +32,13 @@ namespace ClubManagerData
 		/// <summary>
 		/// Cost and DiscountCost start at zero until set.
 		/// </summary>
+		/// <summary>
+		/// For XmlSerializer, which needs a parameterless constructor.
+		/// </summary>
+		public MembershipType()
+		{
+		}
+
 		public MembershipType(string membershipTypeName)
 		{
 			this.membershipTypeName = membershipTypeName;

@@ -42,7 +42,7 @@ namespace ClubManagerInterface.Controls
 		/// Rebuilds the membership type choices each time club data changes, so the filter list
 		/// follows additions and removals.
 		/// </summary>
-		public void DataChanged(object sender, Data.ClubDataChangedEventArgs e)
+		public void DataChanged(object sender, ClubDataChangedEventArgs e)
 		{
 			InitialiseComboBoxes(e.ChangedData.MembershipTypes);
 		}

@@ -302,7 +302,8 @@ namespace ClubManagerData.ExternalDataReader
 				string key = infoNode.SelectNodes("key")[0].InnerText;
 				string val = infoNode.SelectNodes("value")[0].InnerText;
 
-				member.MemberInformation.Add(new MemberInformation(key, val));
+				// Sets the value in place when the member already has the key from the defaults.
+				member.MemberInformation[key] = val;
 			}
 		}
 
