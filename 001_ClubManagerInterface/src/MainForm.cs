@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ClubManagerData;
+using ClubManagerData.Filters;
 using ClubManagerInterface.Controls;
 using TalvoTec;
 
@@ -16,6 +17,8 @@ namespace ClubManagerInterface
 	{
 		private ClubDataManager clubDataManager;
 		private string currentFile = "";
+		private Member selectedMember;
+		private Member selectedResignedMember;
 
 		private System.Windows.Forms.MainMenu mainMenu;
 		private System.Windows.Forms.MenuItem miFile;
@@ -27,7 +30,17 @@ namespace ClubManagerInterface
 		private System.Windows.Forms.MenuItem miImportAscXml;
 		private System.Windows.Forms.MenuItem miExportXml;
 		private System.Windows.Forms.MenuItem miExit;
+		private System.Windows.Forms.MenuItem miMembers;
+		private System.Windows.Forms.MenuItem miAddMember;
+		private System.Windows.Forms.MenuItem miResignMember;
+		private System.Windows.Forms.MenuItem miDeleteMember;
+		private System.Windows.Forms.MenuItem miReinstateMember;
+		private System.Windows.Forms.MenuItem miDeleteResignedMember;
+		private System.Windows.Forms.MenuItem miUpdateDefaultInformation;
 		private System.Windows.Forms.ListBox lstMembers;
+		private System.Windows.Forms.ListBox lstResignedMembers;
+		private System.Windows.Forms.Label lblResignedMembers;
+		private System.Windows.Forms.Label lblSelectedMember;
 		private ClubManagerInterface.Controls.FilterAndSort filterAndSort;
 		/// <summary>
 		/// Required designer variable.
@@ -42,6 +55,9 @@ namespace ClubManagerInterface
 			clubDataManager.ClubDataChanged += new ClubDataManager.ClubDataChangedEventHandler(filterAndSort.DataChanged);
 			clubDataManager.ClubDataChanged += new ClubDataManager.ClubDataChangedEventHandler(clubDataManager_ClubDataChanged);
 			clubDataManager.FilteredDataChanged += new ClubDataManager.FilteredDataChangedEventHandler(clubDataManager_FilteredDataChanged);
+			clubDataManager.ResignedMembersChanged += new ClubDataManager.ResignedMembersChangedEventHandler(clubDataManager_ResignedMembersChanged);
+			clubDataManager.SelectedMemberChanged += new ClubDataManager.SelectedMemberChangedEventHandler(clubDataManager_SelectedMemberChanged);
+			clubDataManager.SelectedResignedMemberChanged += new ClubDataManager.SelectedResignedMemberChangedEventHandler(clubDataManager_SelectedResignedMemberChanged);
 			clubDataManager.CreateNewClubData();
 		}
 
@@ -88,14 +104,25 @@ namespace ClubManagerInterface
 			this.miImportAscXml = new System.Windows.Forms.MenuItem();
 			this.miExportXml = new System.Windows.Forms.MenuItem();
 			this.miExit = new System.Windows.Forms.MenuItem();
+			this.miMembers = new System.Windows.Forms.MenuItem();
+			this.miAddMember = new System.Windows.Forms.MenuItem();
+			this.miResignMember = new System.Windows.Forms.MenuItem();
+			this.miDeleteMember = new System.Windows.Forms.MenuItem();
+			this.miReinstateMember = new System.Windows.Forms.MenuItem();
+			this.miDeleteResignedMember = new System.Windows.Forms.MenuItem();
+			this.miUpdateDefaultInformation = new System.Windows.Forms.MenuItem();
 			this.lstMembers = new System.Windows.Forms.ListBox();
+			this.lstResignedMembers = new System.Windows.Forms.ListBox();
+			this.lblResignedMembers = new System.Windows.Forms.Label();
+			this.lblSelectedMember = new System.Windows.Forms.Label();
 			this.filterAndSort = new ClubManagerInterface.Controls.FilterAndSort();
 			this.SuspendLayout();
 			// 
 			// mainMenu
 			// 
 			this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					 this.miFile});
+																					 this.miFile,
+																					 this.miMembers});
 			// 
 			// miFile
 			// 
@@ -159,6 +186,54 @@ namespace ClubManagerInterface
 			this.miExit.Text = "E&xit";
 			this.miExit.Click += new System.EventHandler(this.miExit_Click);
 			// 
+			// miMembers
+			// 
+			this.miMembers.Index = 1;
+			this.miMembers.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					  this.miAddMember,
+																					  this.miResignMember,
+																					  this.miDeleteMember,
+																					  this.miReinstateMember,
+																					  this.miDeleteResignedMember,
+																					  this.miUpdateDefaultInformation});
+			this.miMembers.Text = "&Members";
+			// 
+			// miAddMember
+			// 
+			this.miAddMember.Index = 0;
+			this.miAddMember.Text = "&Add Member";
+			this.miAddMember.Click += new System.EventHandler(this.miAddMember_Click);
+			// 
+			// miResignMember
+			// 
+			this.miResignMember.Index = 1;
+			this.miResignMember.Text = "&Resign Member";
+			this.miResignMember.Click += new System.EventHandler(this.miResignMember_Click);
+			// 
+			// miDeleteMember
+			// 
+			this.miDeleteMember.Index = 2;
+			this.miDeleteMember.Text = "&Delete Member";
+			this.miDeleteMember.Click += new System.EventHandler(this.miDeleteMember_Click);
+			// 
+			// miReinstateMember
+			// 
+			this.miReinstateMember.Index = 3;
+			this.miReinstateMember.Text = "Re&instate Member";
+			this.miReinstateMember.Click += new System.EventHandler(this.miReinstateMember_Click);
+			// 
+			// miDeleteResignedMember
+			// 
+			this.miDeleteResignedMember.Index = 4;
+			this.miDeleteResignedMember.Text = "Delete Resi&gned Member";
+			this.miDeleteResignedMember.Click += new System.EventHandler(this.miDeleteResignedMember_Click);
+			// 
+			// miUpdateDefaultInformation
+			// 
+			this.miUpdateDefaultInformation.Index = 5;
+			this.miUpdateDefaultInformation.Text = "&Update Members With Default Information";
+			this.miUpdateDefaultInformation.Click += new System.EventHandler(this.miUpdateDefaultInformation_Click);
+			// 
 			// lstMembers
 			// 
 			this.lstMembers.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
@@ -168,6 +243,32 @@ namespace ClubManagerInterface
 			this.lstMembers.Name = "lstMembers";
 			this.lstMembers.Size = new System.Drawing.Size(392, 420);
 			this.lstMembers.TabIndex = 1;
+			this.lstMembers.SelectedIndexChanged += new System.EventHandler(this.lstMembers_SelectedIndexChanged);
+			// 
+			// lblSelectedMember
+			// 
+			this.lblSelectedMember.Location = new System.Drawing.Point(8, 196);
+			this.lblSelectedMember.Name = "lblSelectedMember";
+			this.lblSelectedMember.Size = new System.Drawing.Size(224, 20);
+			this.lblSelectedMember.TabIndex = 2;
+			// 
+			// lblResignedMembers
+			// 
+			this.lblResignedMembers.Location = new System.Drawing.Point(8, 220);
+			this.lblResignedMembers.Name = "lblResignedMembers";
+			this.lblResignedMembers.Size = new System.Drawing.Size(224, 16);
+			this.lblResignedMembers.TabIndex = 3;
+			this.lblResignedMembers.Text = "Resigned Members:";
+			// 
+			// lstResignedMembers
+			// 
+			this.lstResignedMembers.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+				| System.Windows.Forms.AnchorStyles.Left)));
+			this.lstResignedMembers.Location = new System.Drawing.Point(8, 240);
+			this.lstResignedMembers.Name = "lstResignedMembers";
+			this.lstResignedMembers.Size = new System.Drawing.Size(224, 188);
+			this.lstResignedMembers.TabIndex = 4;
+			this.lstResignedMembers.SelectedIndexChanged += new System.EventHandler(this.lstResignedMembers_SelectedIndexChanged);
 			// 
 			// filterAndSort
 			// 
@@ -175,12 +276,16 @@ namespace ClubManagerInterface
 			this.filterAndSort.Name = "filterAndSort";
 			this.filterAndSort.Size = new System.Drawing.Size(224, 180);
 			this.filterAndSort.TabIndex = 0;
+			this.filterAndSort.DisplayOptionsChanged += new ClubManagerInterface.Controls.FilterAndSort.DisplayOptionsChangedEventHandler(this.filterAndSort_DisplayOptionsChanged);
 			// 
 			// MainForm
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(640, 440);
 			this.Controls.Add(this.lstMembers);
+			this.Controls.Add(this.lblSelectedMember);
+			this.Controls.Add(this.lblResignedMembers);
+			this.Controls.Add(this.lstResignedMembers);
 			this.Controls.Add(this.filterAndSort);
 			this.Menu = this.mainMenu;
 			this.Name = "MainForm";
@@ -194,15 +299,112 @@ namespace ClubManagerInterface
 		private void clubDataManager_ClubDataChanged(object sender, ClubDataChangedEventArgs e)
 		{
 			Text = "Club Manager - " + clubDataManager.ClubName + (currentFile == "" ? "" : " - " + currentFile);
+			// A new or opened club brings its own resigned members.
+			clubDataManager_ResignedMembersChanged(sender, e);
 		}
 
 		private void clubDataManager_FilteredDataChanged(object sender, ClubDataChangedEventArgs e)
 		{
 			lstMembers.BeginUpdate();
 			lstMembers.Items.Clear();
+			clubDataManager_SelectedMemberChanged(sender, new SelectedMemberChangedEventArgs(null));
 			foreach (Member member in clubDataManager.FilteredMembers)
-				lstMembers.Items.Add(member.Name.DisplayName);
+				lstMembers.Items.Add(memberLine(member));
 			lstMembers.EndUpdate();
+		}
+
+		private void clubDataManager_ResignedMembersChanged(object sender, ClubDataChangedEventArgs e)
+		{
+			lstResignedMembers.BeginUpdate();
+			lstResignedMembers.Items.Clear();
+			clubDataManager_SelectedResignedMemberChanged(sender, new SelectedMemberChangedEventArgs(null));
+			foreach (Member member in clubDataManager.ResignedMembers)
+				lstResignedMembers.Items.Add(member.Name.DisplayName);
+			lstResignedMembers.EndUpdate();
+		}
+
+		/// <summary>
+		/// The member's name, followed by the columns chosen on the Display tab.
+		/// </summary>
+		private string memberLine(Member member)
+		{
+			string line = member.Name.DisplayName;
+			if (filterAndSort.DisplayAddress)
+				line += " | " + member.Address.Street + ", " + member.Address.Suburb + " " + member.Address.State + " " + member.Address.Postcode;
+			if (filterAndSort.DisplayMembershipType && member.MembershipDetails.MembershipType != null)
+				line += " | " + member.MembershipDetails.MembershipType.MembershipTypeName;
+			if (filterAndSort.DisplayFinancialStatus && member.FinancialDetails.CurrentDetail != null)
+				line += " | paid until " + member.FinancialDetails.CurrentDetail.PaidUntil.ToShortDateString();
+			return line;
+		}
+
+		private void clubDataManager_SelectedMemberChanged(object sender, SelectedMemberChangedEventArgs e)
+		{
+			selectedMember = e.SelectedMember;
+			showSelectedMember(selectedMember);
+		}
+
+		private void clubDataManager_SelectedResignedMemberChanged(object sender, SelectedMemberChangedEventArgs e)
+		{
+			selectedResignedMember = e.SelectedMember;
+			showSelectedMember(selectedResignedMember);
+		}
+
+		private void showSelectedMember(Member member)
+		{
+			lblSelectedMember.Text = member == null ? "" : "Selected: " + member.Name.DisplayName;
+		}
+
+		private void lstMembers_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			clubDataManager.SelectionChanged(lstMembers.SelectedIndex);
+		}
+
+		private void lstResignedMembers_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			if (lstResignedMembers.SelectedIndex >= 0)
+				clubDataManager.ResignedSelectionChanged(lstResignedMembers.SelectedIndex);
+		}
+
+		/// <summary>
+		/// Turns the filter, sort and display choices into the manager's filters and sort options.
+		/// </summary>
+		private void filterAndSort_DisplayOptionsChanged(object sender, System.EventArgs e)
+		{
+			MemberFiltersCollection filters = clubDataManager.Filters;
+			filters.Clear();
+			if (filterAndSort.MembershipTypeChoice != null)
+			{
+				MembershipTypesExtendedCollection membershipTypes = new MembershipTypesExtendedCollection();
+				membershipTypes.Add(clubDataManager.ClubMembershipTypes[filterAndSort.MembershipTypeChoice]);
+				filters.Add(new MembershipTypeFilter(membershipTypes));
+			}
+			if (filterAndSort.FinancialStatusChoice == "Show Financial Members")
+				filters.Add(new MembershipFeesDueFilter(DateTime.Today, DateTime.MaxValue));
+			else if (filterAndSort.FinancialStatusChoice == "Show Unfinancial Members")
+				filters.Add(new MembershipFeesDueFilter(DateTime.MinValue, DateTime.Today));
+
+			clubDataManager.SortOptions.Clear();
+			foreach (string sortChoice in filterAndSort.SortChoices)
+			{
+				switch (sortChoice)
+				{
+					case "Sort by Surname":
+					case "Sort by Name":
+						clubDataManager.SortOptions.Add("Surname");
+						break;
+					case "Sort by First Name":
+						clubDataManager.SortOptions.Add("First Name");
+						break;
+					case "Sort by Financial Status":
+						clubDataManager.SortOptions.Add("Financial Until");
+						break;
+					case "Sort by Membership Type":
+						clubDataManager.SortOptions.Add("Membership Type");
+						break;
+				}
+			}
+			clubDataManager.SortingUpdated();
 		}
 
 		/// <summary>
@@ -297,6 +499,44 @@ namespace ClubManagerInterface
 			string path = FileUtils.AddExtension(FileUtils.getFileName("Export to XML", true, ""), "xml");
 			if (path != "")
 				clubDataManager.ExportClubData(path);
+		}
+
+		private void miAddMember_Click(object sender, System.EventArgs e)
+		{
+			Member member = clubDataManager.AddNewClubMember();
+			if (member == null)
+				MessageBox.Show("This copy of Club Manager is not registered and keeps at most 21 members.", "Club Manager");
+			else
+				lstMembers.SelectedIndex = clubDataManager.FilteredMembers.IndexOf(member);
+		}
+
+		private void miResignMember_Click(object sender, System.EventArgs e)
+		{
+			if (selectedMember != null)
+				clubDataManager.ResignMember(selectedMember);
+		}
+
+		private void miDeleteMember_Click(object sender, System.EventArgs e)
+		{
+			if (selectedMember != null)
+				clubDataManager.DeleteMember(selectedMember);
+		}
+
+		private void miReinstateMember_Click(object sender, System.EventArgs e)
+		{
+			if (selectedResignedMember != null)
+				clubDataManager.UnresignMember(selectedResignedMember);
+		}
+
+		private void miDeleteResignedMember_Click(object sender, System.EventArgs e)
+		{
+			if (selectedResignedMember != null)
+				clubDataManager.DeleteResignedMember(selectedResignedMember);
+		}
+
+		private void miUpdateDefaultInformation_Click(object sender, System.EventArgs e)
+		{
+			clubDataManager.UpdateMembersWithDefaultInformation();
 		}
 
 		private void miExit_Click(object sender, System.EventArgs e)

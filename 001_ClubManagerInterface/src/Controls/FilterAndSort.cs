@@ -139,6 +139,7 @@ namespace ClubManagerInterface.Controls
             this.cbFilterByMemberType.Sorted = true;
             this.cbFilterByMemberType.TabIndex = 2;
             this.cbFilterByMemberType.Text = "Select Membership Type";
+            this.cbFilterByMemberType.SelectedIndexChanged += new System.EventHandler(this.chkDisplayAddress_CheckedChanged);
             // 
             // cbFilterByFinancialStatus
             // 
@@ -151,6 +152,7 @@ namespace ClubManagerInterface.Controls
             this.cbFilterByFinancialStatus.Size = new System.Drawing.Size(144, 21);
             this.cbFilterByFinancialStatus.TabIndex = 1;
             this.cbFilterByFinancialStatus.Text = "Select Financial Status";
+            this.cbFilterByFinancialStatus.SelectedIndexChanged += new System.EventHandler(this.chkDisplayAddress_CheckedChanged);
             // 
             // label1
             // 
@@ -184,6 +186,7 @@ namespace ClubManagerInterface.Controls
             this.cbSortOption3.Size = new System.Drawing.Size(152, 21);
             this.cbSortOption3.TabIndex = 3;
             this.cbSortOption3.Text = "Select Sorting Option";
+            this.cbSortOption3.SelectedIndexChanged += new System.EventHandler(this.chkDisplayAddress_CheckedChanged);
             // 
             // cbSortOption2
             // 
@@ -197,6 +200,7 @@ namespace ClubManagerInterface.Controls
             this.cbSortOption2.Size = new System.Drawing.Size(152, 21);
             this.cbSortOption2.TabIndex = 2;
             this.cbSortOption2.Text = "Select Sorting Option";
+            this.cbSortOption2.SelectedIndexChanged += new System.EventHandler(this.chkDisplayAddress_CheckedChanged);
             // 
             // cbSortOption1
             // 
@@ -210,6 +214,7 @@ namespace ClubManagerInterface.Controls
             this.cbSortOption1.Size = new System.Drawing.Size(152, 21);
             this.cbSortOption1.TabIndex = 1;
             this.cbSortOption1.Text = "Sort by Name";
+            this.cbSortOption1.SelectedIndexChanged += new System.EventHandler(this.chkDisplayAddress_CheckedChanged);
             // 
             // label2
             // 
@@ -301,8 +306,47 @@ namespace ClubManagerInterface.Controls
 		#endregion
 
 		/// <summary>
-		/// Shared by all three visible display checkboxes, so toggling any column raises the same
-		/// event.
+		/// The membership type name chosen on the Filter tab, or null when none is chosen.
+		/// </summary>
+		public string MembershipTypeChoice
+		{
+			get { return (string) cbFilterByMemberType.SelectedItem; }
+		}
+
+		/// <summary>
+		/// The financial status entry chosen on the Filter tab, or null when none is chosen.
+		/// </summary>
+		public string FinancialStatusChoice
+		{
+			get { return (string) cbFilterByFinancialStatus.SelectedItem; }
+		}
+
+		/// <summary>
+		/// The three entries of the Sort tab in order; null where none is chosen.
+		/// </summary>
+		public string[] SortChoices
+		{
+			get { return new string[] { (string) cbSortOption1.SelectedItem, (string) cbSortOption2.SelectedItem, (string) cbSortOption3.SelectedItem }; }
+		}
+
+		public bool DisplayAddress
+		{
+			get { return chkDisplayAddress.Checked; }
+		}
+
+		public bool DisplayMembershipType
+		{
+			get { return chkDisplayMemberType.Checked; }
+		}
+
+		public bool DisplayFinancialStatus
+		{
+			get { return chkFinancialStatus.Checked; }
+		}
+
+		/// <summary>
+		/// Shared by all three visible display checkboxes and the five combo boxes, so any change
+		/// of choice raises the same event.
 		/// </summary>
 		private void chkDisplayAddress_CheckedChanged(object sender, System.EventArgs e)
 		{
