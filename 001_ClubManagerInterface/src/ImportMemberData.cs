@@ -141,6 +141,7 @@ namespace ClubManagerInterface
 			this.btnUnlinkField.Size = new System.Drawing.Size(104, 23);
 			this.btnUnlinkField.TabIndex = 8;
 			this.btnUnlinkField.Text = "Unlink Fields";
+			this.btnUnlinkField.Click += new System.EventHandler(this.btnUnlinkField_Click);
 			// 
 			// btnImport
 			// 
@@ -326,6 +327,18 @@ namespace ClubManagerInterface
 			}
  		}
 
+		private void btnUnlinkField_Click(object sender, System.EventArgs e)
+		{
+			if(lstImportData.SelectedIndex != -1)
+			{
+				((ImportField)lstImportData.SelectedItem).ImportToField = null;
+				// The member list opens again so another member field can be chosen.
+				lstMemberFields.Enabled = true;
+				lstMemberFields.SelectedIndex = -1;
+				lstSetLinkButtons(sender, e);
+			}
+		}
+
 		private void chkHasHeaderLine_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if(chkHasHeaderLine.Checked)
@@ -409,6 +422,9 @@ namespace ClubManagerInterface
 					importLine = fileToLoad.ReadLine();
 				}
 				fileToLoad.Close();
+				// Members.Add tells listeners before the member joins the list, so the last one
+				// is announced here.
+				clubDataManager.DataUpdated();
 				this.Close();
 			}
 		}

@@ -28,6 +28,7 @@ namespace ClubManagerInterface
 		private System.Windows.Forms.MenuItem miSaveAs;
 		private System.Windows.Forms.MenuItem miRecentFiles;
 		private System.Windows.Forms.MenuItem miImportAscXml;
+		private System.Windows.Forms.MenuItem miImportMembers;
 		private System.Windows.Forms.MenuItem miExportXml;
 		private System.Windows.Forms.MenuItem miExit;
 		private System.Windows.Forms.MenuItem miMembers;
@@ -102,6 +103,7 @@ namespace ClubManagerInterface
 			this.miSaveAs = new System.Windows.Forms.MenuItem();
 			this.miRecentFiles = new System.Windows.Forms.MenuItem();
 			this.miImportAscXml = new System.Windows.Forms.MenuItem();
+			this.miImportMembers = new System.Windows.Forms.MenuItem();
 			this.miExportXml = new System.Windows.Forms.MenuItem();
 			this.miExit = new System.Windows.Forms.MenuItem();
 			this.miMembers = new System.Windows.Forms.MenuItem();
@@ -134,6 +136,7 @@ namespace ClubManagerInterface
 																				   this.miSaveAs,
 																				   this.miRecentFiles,
 																				   this.miImportAscXml,
+																				   this.miImportMembers,
 																				   this.miExportXml,
 																				   this.miExit});
 			this.miFile.Text = "&File";
@@ -174,15 +177,21 @@ namespace ClubManagerInterface
 			this.miImportAscXml.Text = "Import ASC XML Data...";
 			this.miImportAscXml.Click += new System.EventHandler(this.miImportAscXml_Click);
 			// 
+			// miImportMembers
+			// 
+			this.miImportMembers.Index = 6;
+			this.miImportMembers.Text = "Import &Members...";
+			this.miImportMembers.Click += new System.EventHandler(this.miImportMembers_Click);
+			// 
 			// miExportXml
 			// 
-			this.miExportXml.Index = 6;
+			this.miExportXml.Index = 7;
 			this.miExportXml.Text = "Export to XML...";
 			this.miExportXml.Click += new System.EventHandler(this.miExportXml_Click);
 			// 
 			// miExit
 			// 
-			this.miExit.Index = 7;
+			this.miExit.Index = 8;
 			this.miExit.Text = "E&xit";
 			this.miExit.Click += new System.EventHandler(this.miExit_Click);
 			// 
@@ -492,6 +501,13 @@ namespace ClubManagerInterface
 				currentFile = "";
 				clubDataManager.LoadAscXmlDataFile(path);
 			}
+		}
+
+		private void miImportMembers_Click(object sender, System.EventArgs e)
+		{
+			string path = FileUtils.getFileName("Import Members from CSV", false, "");
+			if (path != "")
+				new ImportMemberData(path, clubDataManager).ShowDialog(this);
 		}
 
 		private void miExportXml_Click(object sender, System.EventArgs e)
