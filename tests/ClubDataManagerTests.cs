@@ -4,6 +4,9 @@ using ClubManagerData;
 using ClubManagerInterface;
 using Xunit;
 
+// The tests drive Windows Forms, which must not run on several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ClubManager.Tests
 {
 	public class ClubDataManagerTests
