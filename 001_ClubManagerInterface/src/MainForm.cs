@@ -38,6 +38,8 @@ namespace ClubManagerInterface
 		private System.Windows.Forms.MenuItem miReinstateMember;
 		private System.Windows.Forms.MenuItem miDeleteResignedMember;
 		private System.Windows.Forms.MenuItem miUpdateDefaultInformation;
+		private System.Windows.Forms.MenuItem miReports;
+		private System.Windows.Forms.MenuItem miDesignInvoices;
 		private System.Windows.Forms.ListBox lstMembers;
 		private System.Windows.Forms.ListBox lstResignedMembers;
 		private System.Windows.Forms.Label lblResignedMembers;
@@ -113,6 +115,8 @@ namespace ClubManagerInterface
 			this.miReinstateMember = new System.Windows.Forms.MenuItem();
 			this.miDeleteResignedMember = new System.Windows.Forms.MenuItem();
 			this.miUpdateDefaultInformation = new System.Windows.Forms.MenuItem();
+			this.miReports = new System.Windows.Forms.MenuItem();
+			this.miDesignInvoices = new System.Windows.Forms.MenuItem();
 			this.lstMembers = new System.Windows.Forms.ListBox();
 			this.lstResignedMembers = new System.Windows.Forms.ListBox();
 			this.lblResignedMembers = new System.Windows.Forms.Label();
@@ -124,7 +128,8 @@ namespace ClubManagerInterface
 			// 
 			this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					 this.miFile,
-																					 this.miMembers});
+																					 this.miMembers,
+																					 this.miReports});
 			// 
 			// miFile
 			// 
@@ -242,6 +247,19 @@ namespace ClubManagerInterface
 			this.miUpdateDefaultInformation.Index = 5;
 			this.miUpdateDefaultInformation.Text = "&Update Members With Default Information";
 			this.miUpdateDefaultInformation.Click += new System.EventHandler(this.miUpdateDefaultInformation_Click);
+			// 
+			// miReports
+			// 
+			this.miReports.Index = 2;
+			this.miReports.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					  this.miDesignInvoices});
+			this.miReports.Text = "&Reports";
+			// 
+			// miDesignInvoices
+			// 
+			this.miDesignInvoices.Index = 0;
+			this.miDesignInvoices.Text = "&Design Invoices...";
+			this.miDesignInvoices.Click += new System.EventHandler(this.miDesignInvoices_Click);
 			// 
 			// lstMembers
 			// 
@@ -553,6 +571,11 @@ namespace ClubManagerInterface
 		private void miUpdateDefaultInformation_Click(object sender, System.EventArgs e)
 		{
 			clubDataManager.UpdateMembersWithDefaultInformation();
+		}
+
+		private void miDesignInvoices_Click(object sender, System.EventArgs e)
+		{
+			new DesignInvoice(clubDataManager).Show();
 		}
 
 		private void miExit_Click(object sender, System.EventArgs e)
