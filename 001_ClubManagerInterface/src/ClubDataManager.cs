@@ -322,9 +322,8 @@ namespace ClubManagerInterface
 			BillItemsCollection billItems,
 			BillItemsCollection optionalBillItems)
 		{
-			string invoiceDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\invoicing";
-			string deployDir = invoiceDir.Substring(6, invoiceDir.Length - 6);
-			CreateInvoice(memberFilters, billItems, optionalBillItems, deployDir + "\\invoice.xsl");
+			string invoiceDir = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "invoicing");
+			CreateInvoice(memberFilters, billItems, optionalBillItems, Path.Combine(invoiceDir, "invoice.xsl"));
 		}
 
 		public void CreateInvoice(MemberFiltersCollection memberFilters,

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using ClubManagerData;
 using ClubManagerData.Filters;
 using ClubManagerInterface.Controls;
+using ClubManagerReporting;
 using TalvoTec;
 
 namespace ClubManagerInterface
@@ -40,6 +41,8 @@ namespace ClubManagerInterface
 		private System.Windows.Forms.MenuItem miUpdateDefaultInformation;
 		private System.Windows.Forms.MenuItem miReports;
 		private System.Windows.Forms.MenuItem miDesignInvoices;
+		private System.Windows.Forms.MenuItem miCreateReport;
+		private System.Windows.Forms.MenuItem miCreateInvoices;
 		private System.Windows.Forms.ListBox lstMembers;
 		private System.Windows.Forms.ListBox lstResignedMembers;
 		private System.Windows.Forms.Label lblResignedMembers;
@@ -117,6 +120,8 @@ namespace ClubManagerInterface
 			this.miUpdateDefaultInformation = new System.Windows.Forms.MenuItem();
 			this.miReports = new System.Windows.Forms.MenuItem();
 			this.miDesignInvoices = new System.Windows.Forms.MenuItem();
+			this.miCreateReport = new System.Windows.Forms.MenuItem();
+			this.miCreateInvoices = new System.Windows.Forms.MenuItem();
 			this.lstMembers = new System.Windows.Forms.ListBox();
 			this.lstResignedMembers = new System.Windows.Forms.ListBox();
 			this.lblResignedMembers = new System.Windows.Forms.Label();
@@ -252,7 +257,9 @@ namespace ClubManagerInterface
 			// 
 			this.miReports.Index = 2;
 			this.miReports.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					  this.miDesignInvoices});
+																					  this.miDesignInvoices,
+																					  this.miCreateReport,
+																					  this.miCreateInvoices});
 			this.miReports.Text = "&Reports";
 			// 
 			// miDesignInvoices
@@ -260,6 +267,18 @@ namespace ClubManagerInterface
 			this.miDesignInvoices.Index = 0;
 			this.miDesignInvoices.Text = "&Design Invoices...";
 			this.miDesignInvoices.Click += new System.EventHandler(this.miDesignInvoices_Click);
+			// 
+			// miCreateReport
+			// 
+			this.miCreateReport.Index = 1;
+			this.miCreateReport.Text = "Create &Report...";
+			this.miCreateReport.Click += new System.EventHandler(this.miCreateReport_Click);
+			// 
+			// miCreateInvoices
+			// 
+			this.miCreateInvoices.Index = 2;
+			this.miCreateInvoices.Text = "Create &Invoices";
+			this.miCreateInvoices.Click += new System.EventHandler(this.miCreateInvoices_Click);
 			// 
 			// lstMembers
 			// 
@@ -576,6 +595,30 @@ namespace ClubManagerInterface
 		private void miDesignInvoices_Click(object sender, System.EventArgs e)
 		{
 			new DesignInvoice(clubDataManager).Show();
+		}
+
+		private void miCreateReport_Click(object sender, System.EventArgs e)
+		{
+			string path = FileUtils.getFileName("Choose Report Template", false, "");
+			if (path != "")
+				clubDataManager.CreateReport(path);
+		}
+
+		/// <summary>
+		/// Bills each member the list shows for the membership type they hold, dated today.
+		/// </summary>
+		private void miCreateInvoices_Click(object sender, System.EventArgs e)
+		{
+			BillItemsCollection billItems = new BillItemsCollection(DateTime.Today);
+			foreach (MembershipType membershipType in clubDataManager.ClubMembershipTypes)
+			{
+				MembershipTypesExtendedCollection billedType = new MembershipTypesExtendedCollection();
+				billedType.Add(membershipType);
+				MemberFiltersCollection memberFilters = new MemberFiltersCollection();
+				memberFilters.Add(new MembershipTypeFilter(billedType));
+				billItems.Add(new BillItem(membershipType.MembershipTypeName, 1, membershipType.Cost, membershipType.DiscountCost, memberFilters, null));
+			}
+			clubDataManager.CreateInvoice(clubDataManager.Filters, billItems, null);
 		}
 
 		private void miExit_Click(object sender, System.EventArgs e)

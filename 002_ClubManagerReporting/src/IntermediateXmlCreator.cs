@@ -33,7 +33,6 @@ namespace ClubManagerReporting
 		public static XmlDocument CreateIntermediateXml(ClubData clubData, MembersExtendedCollection members, BillItemsCollection billItems, BillItemsCollection optionalBillItems)
 		{
 			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.CreateDocumentType("","","","");
 			XmlNode root = xmlDoc.CreateNode(XmlNodeType.Element, "club-data", "");
 				foreach (Member member in members)
 				{
