@@ -422,9 +422,6 @@ namespace ClubManagerInterface
 					importLine = fileToLoad.ReadLine();
 				}
 				fileToLoad.Close();
-				// Members.Add tells listeners before the member joins the list, so the last one
-				// is announced here.
-				clubDataManager.DataUpdated();
 				this.Close();
 			}
 		}

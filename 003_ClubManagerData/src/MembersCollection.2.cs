@@ -205,8 +205,11 @@ namespace ClubManagerData
 			if(defaultInformation!=null)
 				ClubData.UpdateMemberWithDefaultInformation(member,defaultInformation);
 			member.ClubManagerDataChanged += new Member.ClubDataChangedEventHandler(ChildDataHasChanged);
+			innerList.Add(member);
+			// Listeners see the member in the list; one of them may sort it, so its index is
+			// looked up afterwards.
 			DataHasChanged();
-			return innerList.Add(member);
+			return innerList.IndexOf(member);
 		}
 
 		private bool checkSerial()
