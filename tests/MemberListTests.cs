@@ -104,6 +104,32 @@ namespace ClubManager.Tests
 		}
 
 		[Fact]
+		public void ChosenMembershipTypeFollowsTheClubThatIsLoaded()
+		{
+			MainForm form = ShownMainForm();
+			ClubDataManager manager = form.ClubDataManager;
+			ComboBox types = Find<ComboBox>(form, "cbFilterByMemberType");
+			types.SelectedItem = "Senior";
+
+			// another club with a Senior type: its Senior members show
+			manager.LoadAscXmlDataFile(ClubDataManagerTests.DataFile("club.xml"));
+			Assert.Equal("Senior", types.SelectedItem);
+			Assert.Equal(new object[] {"Bob Stone"}, new System.Collections.ArrayList(Find<ListBox>(form, "lstMembers").Items).ToArray());
+
+			// a change within the club keeps the choice
+			manager.AddNewClubMember();
+			Assert.Equal("Senior", types.SelectedItem);
+			Assert.Single(manager.FilteredMembers);
+
+			// a club without it: the choice and the filter are gone
+			manager.CreateNewClubData();
+			Assert.Equal("Select Membership Type", types.Text);
+			manager.AddNewClubMember();
+			Assert.Single(manager.FilteredMembers);
+			form.Dispose();
+		}
+
+		[Fact]
 		public void SortChoicesReorderTheMemberList()
 		{
 			MainForm form = ShownMainForm();

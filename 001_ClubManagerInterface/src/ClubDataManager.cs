@@ -411,12 +411,20 @@ namespace ClubManagerInterface
 		/// <param name="pathToFile">the path to the Australian Soccer Clubs Data file</param>
 		public void LoadAscXmlDataFile(string pathToFile)
 		{
+			StartUpdatingData();
 			clubData = new ClubData();
 			clubData.HookupChildEvents();
 			clubData.ClubManagerDataChanged += new ClubData.ClubDataChangedEventHandler(DataUpdated);
-			AscXmlDataReader.ReadAscXmlData(pathToFile, clubData);
-			ClubDataHasChanged();
-			FilteredDataHasChanged();
+			try
+			{
+				AscXmlDataReader.ReadAscXmlData(pathToFile, clubData);
+				ClubDataHasChanged();
+				FilteredDataHasChanged();
+			}
+			finally
+			{
+				EndUpdatingData();
+			}
 		}
 
 		/// <summary>

@@ -40,11 +40,23 @@ namespace ClubManagerInterface.Controls
 
 		/// <summary>
 		/// Rebuilds the membership type choices each time club data changes, so the filter list
-		/// follows additions and removals.
+		/// follows additions and removals. A chosen type stays chosen while the club has a type of
+		/// that name, else the choice is cleared; either way the display options change, so the
+		/// filter is rebuilt with the club's own type.
 		/// </summary>
 		public void DataChanged(object sender, ClubDataChangedEventArgs e)
 		{
+			string membershipTypeChoice = MembershipTypeChoice;
 			InitialiseComboBoxes(e.ChangedData.MembershipTypes);
+			if (membershipTypeChoice == null)
+				return;
+			if (this.cbFilterByMemberType.Items.Contains(membershipTypeChoice))
+				this.cbFilterByMemberType.SelectedItem = membershipTypeChoice;
+			else
+			{
+				this.cbFilterByMemberType.Text = "Select Membership Type";
+				this.changeInDisplayOptions();
+			}
 		}
 
 		private void InitialiseComboBoxes(ClubManagerData.MembershipTypesExtendedCollection membershipTypes)
