@@ -85,6 +85,8 @@ namespace ClubManager.Tests
 		public void ExportWritesTheMembersAsXml()
 		{
 			ClubDataManager manager = LoadedClub();
+			manager.Members[0].AddMailingAddress();
+			manager.Members[0].MailingAddress.Street = "PO Box 12";
 			string path = Path.GetTempFileName();
 			manager.ExportClubData(path);
 
@@ -95,6 +97,7 @@ namespace ClubManager.Tests
 			Assert.Contains("Lee", text);
 			Assert.Contains("Stone", text);
 			Assert.Contains("9 Pier St", text);
+			Assert.Equal("PO Box 12", exported.SelectSingleNode("//MailingAddress/Street").InnerText);
 		}
 
 		[Fact]

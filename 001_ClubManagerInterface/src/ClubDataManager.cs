@@ -473,7 +473,8 @@ namespace ClubManagerInterface
 		/// Load the club data from a file saved from the application.
 		/// </summary>
 		/// <param name="pathToFile">the path to the data file.</param>
-		public void LoadClubData(string pathToFile)
+		/// <returns>false when the file was not a valid data file and the club was kept.</returns>
+		public bool LoadClubData(string pathToFile)
 		{
 			StartUpdatingData();
 			Stream stream = File.OpenRead(pathToFile);
@@ -490,7 +491,7 @@ namespace ClubManagerInterface
 				MessageBox.Show("The selected file was not a valid data file.", "Invalid file selected");
 				stream.Close();
 				EndUpdatingData();
-				return;
+				return false;
 			}
 
 			stream.Close();
@@ -504,6 +505,7 @@ namespace ClubManagerInterface
 			lastFileUsed.SetValue("FileLastUsed", pathToFile);
 			RecentlyUsedList myList = new RecentlyUsedList("ClubManager");
 			myList.AddFile(pathToFile);
+			return true;
 		}
 
 		/// <summary>

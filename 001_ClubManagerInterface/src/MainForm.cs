@@ -481,11 +481,8 @@ namespace ClubManagerInterface
 
 		private void openClubData(string path)
 		{
-			if (path != "" && saveChangesFirst())
-			{
-				clubDataManager.LoadClubData(path);
+			if (path != "" && saveChangesFirst() && clubDataManager.LoadClubData(path))
 				setCurrentFile(path);
-			}
 		}
 
 		private void setCurrentFile(string path)
@@ -533,7 +530,7 @@ namespace ClubManagerInterface
 		private void miImportAscXml_Click(object sender, System.EventArgs e)
 		{
 			string path = FileUtils.getFileName("Import ASC XML Data", false, "");
-			if (path != "")
+			if (path != "" && saveChangesFirst())
 			{
 				currentFile = "";
 				clubDataManager.LoadAscXmlDataFile(path);

@@ -31,15 +31,15 @@ namespace ClubManagerData
 		/// </summary>
 		public virtual event ClubDataChangedEventHandler ClubManagerDataChanged;
 		/// <summary>
-		/// Constructor. Note we never want to accept a null Asset type
-		/// </summary>
-		/// <summary>
 		/// For XmlSerializer, which needs a parameterless constructor.
 		/// </summary>
 		public Asset()
 		{
 		}
 
+		/// <summary>
+		/// Constructor. Note we never want to accept a null Asset type
+		/// </summary>
 		public Asset(string assetName, AssetType assetType)
 		{
 			this.assetName = assetName;

@@ -26,15 +26,15 @@ namespace ClubManagerData
 
 		#region Constructor
 		/// <summary>
-		/// Starts with an empty membership type collection.
-		/// </summary>
-		/// <summary>
 		/// For XmlSerializer, which needs a parameterless constructor.
 		/// </summary>
 		public ExternalOrganisation()
 		{
 		}
 
+		/// <summary>
+		/// Starts with an empty membership type collection.
+		/// </summary>
 		public ExternalOrganisation( string organisationName )
 		{
 			this.organisationName = organisationName; 

@@ -22,15 +22,15 @@ namespace ClubManagerData
 		public virtual event ClubDataChangedEventHandler ClubManagerDataChanged;
 
 		/// <summary>
-		/// Sets through the properties, but no handler can be attached yet, so no event is raised.
-		/// </summary>
-		/// <summary>
 		/// For XmlSerializer, which needs a parameterless constructor.
 		/// </summary>
 		public FinancialDetail()
 		{
 		}
 
+		/// <summary>
+		/// Sets through the properties, but no handler can be attached yet, so no event is raised.
+		/// </summary>
 		public FinancialDetail( DateTime paidUntil, string receiptNumber )
 		{
 			PaidUntil = paidUntil;

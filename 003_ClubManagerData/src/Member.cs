@@ -177,6 +177,11 @@ namespace ClubManagerData
 			{
 				return mailingAddress;
 			}
+			// For XmlSerializer, which writes only properties it could also set; events are not hooked.
+			set
+			{
+				mailingAddress = value;
+			}
 		}
 
 		public bool UseMailingAddress

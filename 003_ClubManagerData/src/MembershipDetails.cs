@@ -31,15 +31,15 @@ namespace ClubManagerData
 		}
 
 		/// <summary>
-		/// The type, number and notes stay null until set through their properties.
-		/// </summary>
-		/// <summary>
 		/// For XmlSerializer, which needs a parameterless constructor.
 		/// </summary>
 		public MembershipDetails()
 		{
 		}
 
+		/// <summary>
+		/// The type, number and notes stay null until set through their properties.
+		/// </summary>
 		public MembershipDetails(DateTime dateJoined, DateTime dob)
 		{
 			this.dateJoined = dateJoined;

@@ -30,15 +30,15 @@ namespace ClubManagerData
 		}
  
 		/// <summary>
-		/// Cost and DiscountCost start at zero until set.
-		/// </summary>
-		/// <summary>
 		/// For XmlSerializer, which needs a parameterless constructor.
 		/// </summary>
 		public MembershipType()
 		{
 		}
 
+		/// <summary>
+		/// Cost and DiscountCost start at zero until set.
+		/// </summary>
 		public MembershipType(string membershipTypeName)
 		{
 			this.membershipTypeName = membershipTypeName;
