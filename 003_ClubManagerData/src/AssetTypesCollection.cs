@@ -31,7 +31,7 @@ namespace ClubManagerData
 		}
 		#endregion 
 		/// <summary>
-		/// Null after deserialization, as it is NonSerialized.
+		/// Null after deserialization, as it is NonSerialized, until the next Clear makes it again.
 		/// </summary>
 		[field: NonSerialized()]
 		private ListChangedEventArgs resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
@@ -103,8 +103,7 @@ namespace ClubManagerData
 				return null;
 			}
 			// Replaces only the first item with that name. If there is no match the value is
-			// appended, so this acts as an upsert. Replacing does not notify binding because
-			// OnSetComplete is empty.
+			// appended, so this acts as an upsert.
 			set 
 			{
 				for (int i=0; i < base.List.Count;i++)
@@ -160,6 +159,8 @@ namespace ClubManagerData
 
 		protected override void OnClearComplete()
 		{
+			if (resetEvent == null)
+				resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
 			OnListChanged(resetEvent);
 		}
 
@@ -175,6 +176,7 @@ namespace ClubManagerData
 
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 		#endregion
 

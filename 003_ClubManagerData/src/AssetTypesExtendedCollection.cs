@@ -162,6 +162,7 @@ namespace ClubManagerData
 			// The index is taken before removal because removal shifts later items. If the item is
 			// absent this is -1 and nothing is removed.
 			int index=innerList.IndexOf(assetType);
+			assetType.ClubManagerDataChanged -= new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.Remove(assetType);
 			OnRemoveComplete(index,assetType);
 			DataHasChanged();
@@ -189,8 +190,10 @@ namespace ClubManagerData
 			get {return (AssetType)innerList[index];}
 			set
 			{
+				this[index].ClubManagerDataChanged -= new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
+				value.ClubManagerDataChanged += new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
 				innerList[index] = value;
-				OnInsertComplete(index,value);
+				OnSetComplete(index,null,value);
 				DataHasChanged();
 			}
 		}
@@ -210,21 +213,21 @@ namespace ClubManagerData
 				return null;
 			}
 			// Replaces the first item whose name matches. When no item matches, the value is
-			// appended and subscribed to.
+			// appended. Either way it is subscribed to and the change is reported.
 			set
 			{
 				for(int i = 0; i<innerList.Count; i++)
 				{
 					if (((AssetType)innerList[i]).AssetTypeName == assetTypeName)
 					{
-						innerList[i] = value;
+						this[i] = value;
 						return;
 					}
 				}
 				value.ClubManagerDataChanged += new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
 				innerList.Add(value);
 				OnInsertComplete(innerList.Count-1,value);
-			
+				DataHasChanged();
 			}
 		}
 
@@ -299,6 +302,7 @@ namespace ClubManagerData
 
 		protected void OnSetComplete(int index, object oldValue, object newValue) 
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
 		bool System.ComponentModel.IBindingList.IsSorted
@@ -419,6 +423,7 @@ namespace ClubManagerData
 		/// </summary>
 		public void RemoveAt(int index)
 		{
+			this[index].ClubManagerDataChanged -= new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.RemoveAt(index);
 			OnRemoveComplete(index,null);
 			DataHasChanged();
@@ -433,7 +438,10 @@ namespace ClubManagerData
 
 		void IList.Remove(object value)
 		{
+			int index=innerList.IndexOf(value);
+			((AssetType)value).ClubManagerDataChanged -= new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.Remove(value);
+			OnRemoveComplete(index,value);
 			DataHasChanged();
 		}
 
@@ -447,8 +455,11 @@ namespace ClubManagerData
 		/// </summary>
 		public void Clear()
 		{
+			foreach(AssetType a in innerList)
+				a.ClubManagerDataChanged -= new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.Clear();
 			OnClearComplete();
+			DataHasChanged();
 		}
 
 		int IList.IndexOf(object value)

@@ -34,8 +34,8 @@ namespace ClubManagerData
 		}
 		#endregion 
 		/// <summary>
-		/// Marked NonSerialized, so after deserialization this field is null and a Clear raises a
-		/// null reset argument.
+		/// Marked NonSerialized, so after deserialization this field is null until the next Clear
+		/// makes it again.
 		/// </summary>
 		[field: NonSerialized()]
 		private ListChangedEventArgs resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
@@ -137,6 +137,8 @@ namespace ClubManagerData
 		/// </summary>
 		protected override void OnClearComplete()
 		{
+			if (resetEvent == null)
+				resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
 			OnListChanged(resetEvent);
 		}
 
@@ -150,12 +152,9 @@ namespace ClubManagerData
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
 		}
 
-		/// <summary>
-		/// Replacing an item raises no ListChanged event, so bound views are not told of the
-		/// change.
-		/// </summary>
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 		#endregion
 

@@ -167,8 +167,7 @@ namespace ClubManagerData
 		/// <param name="index">The position in the Assets of the element to remove.</param>
 		public void RemoveAt(int index)
 		{
-			// The removed asset stays subscribed, so its later edits still raise this collection's
-			// change event.
+			((Asset) myInnerList[index]).ClubManagerDataChanged -= new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 			myInnerList.RemoveAt(index);
 			OnRemoveComplete(index,null);
 			DataHasChanged();
@@ -212,10 +211,11 @@ namespace ClubManagerData
 			}
 			set 
 			{
+				((Asset) myInnerList[index]).ClubManagerDataChanged -= new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 				((Asset) value).ClubManagerDataChanged += new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
-				OnInsertComplete(index,value);
-				DataHasChanged();
 				myInnerList[index] = value;
+				OnSetComplete(index,null,value);
+				DataHasChanged();
 			}
 		}
 		/// <summary>
@@ -281,6 +281,7 @@ namespace ClubManagerData
 
 		protected void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 		#endregion
 
@@ -374,15 +375,17 @@ namespace ClubManagerData
 			}
 			set
 			{
-				// Unlike the typed indexer, this path does not subscribe the new item.
+				((Asset) myInnerList[index]).ClubManagerDataChanged -= new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
+				((Asset) value).ClubManagerDataChanged += new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 				myInnerList[index] = value;
-				OnInsertComplete(index,value);
+				OnSetComplete(index,null,value);
 				DataHasChanged();
 			}
 		}
 
 		void IList.Insert(int index, object value)
 		{
+			((Asset) value).ClubManagerDataChanged += new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 			myInnerList.Insert(index,value);
 			OnInsertComplete(index,value); 
 			DataHasChanged();
@@ -397,6 +400,7 @@ namespace ClubManagerData
 			int index = myInnerList.IndexOf(value);
 			if (index != -1)
 			{
+				((Asset) value).ClubManagerDataChanged -= new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 				myInnerList.Remove(value);
 				OnRemoveComplete(index,value);
 				DataHasChanged();
@@ -414,12 +418,15 @@ namespace ClubManagerData
 			return myInnerList.Contains(value);
 		}
 		/// <summary>
-		/// Raises a reset but not ClubManagerDataChanged, and leaves the removed assets subscribed.
+		/// Unsubscribes the removed assets, raises a reset and ClubManagerDataChanged.
 		/// </summary>
 		public void Clear()
 		{
+			foreach (Asset item in myInnerList)
+				item.ClubManagerDataChanged -= new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 			myInnerList.Clear();
 			OnClearComplete();
+			DataHasChanged();
 		}
 		/// <summary>
 		/// Determines the index of a specific asset in the <see cref="AssetsExtendedCollection"/>.
@@ -433,11 +440,11 @@ namespace ClubManagerData
 
 		int IList.Add(object value)
 		{
-			// The event reports the index before the add happens, and the item is never subscribed
-			// for change bubbling.
-			OnInsertComplete(myInnerList.Count,value); 
+			((Asset) value).ClubManagerDataChanged += new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
+			int index = myInnerList.Add(value);
+			OnInsertComplete(index,value); 
 			DataHasChanged();
-			return myInnerList.Add(value);
+			return index;
 		}
 
 		/// <summary>

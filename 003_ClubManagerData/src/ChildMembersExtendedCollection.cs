@@ -176,6 +176,8 @@ namespace ClubManagerData
 					if (m.FirstName == firstName)
 					{
 						innerList[i] = value;
+						OnSetComplete(i,m,value);
+						DataHasChanged();
 						return;
 					}
 				}
@@ -253,6 +255,7 @@ namespace ClubManagerData
 
 		protected void OnSetComplete(int index, object oldValue, object newValue) 
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
 		bool System.ComponentModel.IBindingList.IsSorted
@@ -347,7 +350,9 @@ namespace ClubManagerData
 
 	void IList.Remove(object value)
 	{
+		int index=innerList.IndexOf(value);
 		innerList.Remove(value);
+		OnRemoveComplete(index,value);
 		DataHasChanged();
 	}
 
@@ -363,6 +368,7 @@ namespace ClubManagerData
 	{
 		innerList.Clear();
 		OnClearComplete();
+		DataHasChanged();
 	}
 
 	int IList.IndexOf(object value)

@@ -153,7 +153,7 @@ namespace ClubManagerData
 
 
 		[NonSerialized]
-		private readonly ListChangedEventArgs resetEvent = 
+		private ListChangedEventArgs resetEvent = 
 			 new ListChangedEventArgs(ListChangedType.Reset, -1);
 
 		#region constructor
@@ -301,6 +301,8 @@ namespace ClubManagerData
 
 		protected override void OnClearComplete()
 		{ 
+			if (resetEvent == null)
+				resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
 			OnListChanged(resetEvent);
 		}
 
@@ -314,12 +316,9 @@ namespace ClubManagerData
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
 		}
 
-		/// <summary>
-		/// Replacements made through the indexers raise no ListChanged, because this override is
-		/// empty.
-		/// </summary>
 		protected override void OnSetComplete(int index, object oldValue, object newValue) 
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
 		bool System.ComponentModel.IBindingList.IsSorted
@@ -373,13 +372,13 @@ namespace ClubManagerData
 		}
 
 		/// <summary>
-		/// Sorts by first name whatever fieldToSortBy holds. It sorts InnerList directly, so no
-		/// event is raised.
+		/// Sorts by first name whatever fieldToSortBy holds, and tells bound views to reload.
 		/// </summary>
 		public void Sort(string fieldToSortBy) 
 		{
 			ChildMembersCollectionFirstNameComparer myComparer = new ChildMembersCollectionFirstNameComparer();
 			InnerList.Sort(myComparer);
+			OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
 		}
 
 	}

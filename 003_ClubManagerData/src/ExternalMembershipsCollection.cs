@@ -142,6 +142,8 @@ namespace ClubManagerData {
 		/// </summary>
 		protected override void OnClearComplete() 
 		{
+			if ( resetEvent == null )
+				resetEvent = new ListChangedEventArgs( ListChangedType.Reset, -1 );
 			this.OnListChanged( resetEvent );
 		}
 		
@@ -158,12 +160,9 @@ namespace ClubManagerData {
 			this.OnListChanged( new ListChangedEventArgs( ListChangedType.ItemDeleted , index ) );;
 		}
 		
-		/// <summary>
-		/// Replacing an item through the indexer raises no ListChanged notice, so bound views are
-		/// not told of the change.
-		/// </summary>
 		protected override void OnSetComplete( int index , object oldValue , object newValue )
 		{
+			this.OnListChanged( new ListChangedEventArgs( ListChangedType.ItemChanged , index ) );
 		}
 
 		/// <summary>

@@ -93,6 +93,7 @@ namespace ClubManagerData
 			// The index is read before removal because the ItemDeleted event carries the old
 			// position.
 			int index = innerList.IndexOf ( externalMembership );
+			externalMembership.ClubManagerDataChanged -= new ExternalMembership.ClubDataChangedEventHandler( ChildDataHasChanged );
 			innerList.Remove( externalMembership ); 
 			OnRemoveComplete( index, externalMembership);
 			DataHasChanged();
@@ -132,7 +133,10 @@ namespace ClubManagerData
 			}
 			set
 			{
+				this[index].ClubManagerDataChanged -= new ExternalMembership.ClubDataChangedEventHandler( ChildDataHasChanged );
+				value.ClubManagerDataChanged += new ExternalMembership.ClubDataChangedEventHandler( ChildDataHasChanged );
 				innerList[index] = value;
+				OnSetComplete( index, null, value );
 				DataHasChanged();
 			}
 		}
@@ -200,6 +204,7 @@ namespace ClubManagerData
 
 		protected void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			this.OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
 		bool IBindingList.IsSorted { 
@@ -259,8 +264,10 @@ namespace ClubManagerData
 		}
 		public void RemoveAt(int index)
 		{
+			this[index].ClubManagerDataChanged -= new ExternalMembership.ClubDataChangedEventHandler( ChildDataHasChanged );
 			innerList.RemoveAt(index);
 			this.OnRemoveComplete (index, null);
+			DataHasChanged();
 		}
 		void IList.Insert(int index, object value)
 		{
@@ -269,6 +276,7 @@ namespace ClubManagerData
 		void IList.Remove(object value)
 		{
 			int index = innerList.IndexOf( value );
+			((ExternalMembership) value).ClubManagerDataChanged -= new ExternalMembership.ClubDataChangedEventHandler( ChildDataHasChanged );
 			innerList.Remove( value);
 			this.OnRemoveComplete( index, value);
 			DataHasChanged();
@@ -279,6 +287,8 @@ namespace ClubManagerData
 		}
 		public void Clear()
 		{
+			foreach (ExternalMembership externalMembership in innerList)
+				externalMembership.ClubManagerDataChanged -= new ExternalMembership.ClubDataChangedEventHandler( ChildDataHasChanged );
 			innerList.Clear();
 			this.OnClearComplete();
 			DataHasChanged();

@@ -175,6 +175,8 @@ namespace ClubManagerData {
 
 		protected override void OnClearComplete()
 		{
+			if (resetEvent == null)
+				resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
 			OnListChanged(resetEvent);
 		}
 
@@ -188,11 +190,9 @@ namespace ClubManagerData {
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
 		}
 
-		/// <summary>
-		/// Replacing an item through the indexer raises no ListChanged event.
-		/// </summary>
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
 		#region IBindingList Members

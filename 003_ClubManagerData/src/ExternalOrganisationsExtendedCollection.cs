@@ -91,6 +91,8 @@ namespace ClubManagerData {
 			// The index is taken before removal, so ItemDeleted reports the position the item
 			// held.
 			int index = innerList.IndexOf(externalOrganisation);
+			if (index == -1)
+				return;
 			innerList.Remove(externalOrganisation);
 			OnRemoveComplete(index, externalOrganisation);
 			DataHasChanged();
@@ -120,7 +122,7 @@ namespace ClubManagerData {
 			set
 			{
 				innerList[index] = value;
-				OnInsertComplete(index, value);
+				OnSetComplete(index, null, value);
 				DataHasChanged();
 			}
 		}
@@ -148,7 +150,7 @@ namespace ClubManagerData {
 				{
 					if (((ExternalOrganisation) innerList[index]).OrganisationName == organisationName )
 					{
-						innerList[index] = value;
+						this[index] = value;
 						return;
 					}
 
@@ -231,7 +233,7 @@ namespace ClubManagerData {
 		
 		protected void OnSetComplete(int index, object oldValue, object newValue)
 		{
-
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 		
 		#region IBindingList Members
@@ -331,7 +333,9 @@ namespace ClubManagerData {
 
 		void System.Collections.IList.Remove(object value)
 		{
+			int index = innerList.IndexOf(value);
 			innerList.Remove(value);
+			OnRemoveComplete(index, value);
 			DataHasChanged();
 		}
 

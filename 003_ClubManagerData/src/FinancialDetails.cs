@@ -47,6 +47,7 @@ namespace ClubManagerData
 				if ( currentDetail != value )
 				{
 					previousPayments.Add ( value );
+					value.ClubManagerDataChanged += new FinancialDetail.ClubDataChangedEventHandler(ChildDataHasChanged);
 				}
 				currentDetail = value;
 				DataHasChanged();

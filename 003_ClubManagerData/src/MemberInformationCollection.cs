@@ -174,6 +174,8 @@ namespace ClubManagerData
 
 		protected override void OnClearComplete()
 		{
+			if (resetEvent == null)
+				resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
 			OnListChanged(resetEvent);
 		}
         
@@ -189,7 +191,8 @@ namespace ClubManagerData
 		} 
         
 		protected override void OnSetComplete(int index, Object oldValue, Object newValue) 
-		{ 
+		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		} 
 
 		bool IBindingList.IsSorted { get{throw new NotSupportedException();} } 

@@ -78,6 +78,9 @@ namespace ClubManagerData
 			// The index is taken before removing because afterwards the item can no longer be
 			// found. It is the position reported with ItemDeleted.
 			int index = innerList.IndexOf(memberInformation);
+			if (index == -1)
+				return;
+			memberInformation.ClubManagerDataChanged -= new MemberInformation.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 			innerList.Remove(memberInformation);
 			OnRemoveComplete(index, memberInformation);
 			DataHasChanged();
@@ -119,8 +122,9 @@ namespace ClubManagerData
 		{
 			get {  return (MemberInformation)(innerList[index]);}
 			set {  
+					this[index].ClubManagerDataChanged -= new MemberInformation.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 				    innerList[index]= value;  
-					OnInsertComplete(index, value);
+					OnSetComplete(index, null, value);
 					DataHasChanged();
 
 					value.ClubManagerDataChanged += new MemberInformation.ClubDataChangedEventHandler(this.ChildDataHasChanged);		
@@ -206,6 +210,7 @@ namespace ClubManagerData
         
 		protected void OnSetComplete(int index, object oldValue, object newValue) 
 		{ 
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		} 
 
 		bool IBindingList.IsSorted { get{throw new NotSupportedException();} } 
@@ -295,6 +300,7 @@ namespace ClubManagerData
 		//     a fixed size.
 		public void RemoveAt(int index)
 		{
+			this[index].ClubManagerDataChanged -= new MemberInformation.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 			innerList.RemoveAt(index);
 			// The removed item is not passed on, so listeners get only the old index.
 			OnRemoveComplete(index, null);
@@ -343,6 +349,7 @@ namespace ClubManagerData
 		void IList.Remove(object value)
 		{
 			int index = innerList.IndexOf(value);
+			((MemberInformation) value).ClubManagerDataChanged -= new MemberInformation.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 			innerList.Remove(value);
 			OnRemoveComplete(index, value);
 			DataHasChanged();
@@ -374,6 +381,8 @@ namespace ClubManagerData
 		public void Clear()
 		{
 			// Bindings receive a single Reset rather than one ItemDeleted per element.
+			foreach (MemberInformation memberInfo in innerList)
+				memberInfo.ClubManagerDataChanged -= new MemberInformation.ClubDataChangedEventHandler(this.ChildDataHasChanged);
 			innerList.Clear();
 			OnClearComplete();
 			DataHasChanged();

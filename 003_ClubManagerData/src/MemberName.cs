@@ -51,7 +51,7 @@ namespace ClubManagerData
 			get
 			{
 				// Note that if a preferred name is not set we still use the first name
-				if (this.preferredName.Length == 0)
+				if (this.preferredName == null || this.preferredName.Length == 0)
 				{
 					return this.firstName;
 				}

@@ -265,6 +265,7 @@ namespace ClubManagerData
 
 		public void Remove(Member member)
 		{
+			member.ClubManagerDataChanged -= new Member.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.Remove(member);
 			DataHasChanged();
 		}

@@ -18,7 +18,7 @@ namespace ClubManagerData
 		private ListChangedEventHandler onListChanged;
 		/// <summary>
 		/// One reset event is reused for every Clear; a restored list loses this initializer, so it
-		/// is null after deserializing.
+		/// is null after deserializing until the next Clear makes it again.
 		/// </summary>
 		[NonSerialized]
 		private ListChangedEventArgs resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
@@ -88,9 +88,6 @@ namespace ClubManagerData
 			((ICollection)base.List).CopyTo(array, index);
 		}
 
-		/// <summary>
-		/// Setting by index raises no ListChanged event, because OnSetComplete is empty.
-		/// </summary>
 		public MembershipType this[int index]
 		{
 			get
@@ -199,6 +196,8 @@ namespace ClubManagerData
 	
 		protected override void OnClearComplete()
 		{
+			if (resetEvent == null)
+				resetEvent = new ListChangedEventArgs(ListChangedType.Reset, -1);
 			OnListChanged(resetEvent);
 		}
 
@@ -212,11 +211,9 @@ namespace ClubManagerData
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
 		}
 
-		/// <summary>
-		/// Left empty, so replacing an item never tells bound controls to refresh.
-		/// </summary>
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
 		//Not implemented features follow...

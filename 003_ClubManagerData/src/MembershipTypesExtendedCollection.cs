@@ -103,6 +103,7 @@ namespace ClubManagerData
 		{
 			// If the item is missing, the index is -1 and the events still fire.
 			int index = innerList.IndexOf(membershipType);
+			membershipType.ClubManagerDataChanged -= new MembershipType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.Remove(membershipType);
 			OnRemoveComplete(index, membershipType);
 			DataHasChanged();
@@ -326,6 +327,7 @@ namespace ClubManagerData
 
 		public void RemoveAt(int index)
 		{
+			this[index].ClubManagerDataChanged -= new MembershipType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.RemoveAt(index);
 			OnRemoveComplete(index, null);
 			DataHasChanged();
@@ -342,6 +344,7 @@ namespace ClubManagerData
 		void IList.Remove(object value)
 		{
 			int index = innerList.IndexOf(value);
+			((MembershipType) value).ClubManagerDataChanged -= new MembershipType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.Remove(value);
 			OnRemoveComplete(index, value);
 			DataHasChanged();
@@ -354,6 +357,8 @@ namespace ClubManagerData
 	
 		public void Clear()
 		{
+			foreach (MembershipType membershipType in innerList)
+				membershipType.ClubManagerDataChanged -= new MembershipType.ClubDataChangedEventHandler(ChildDataHasChanged);
 			innerList.Clear();
 			OnClearComplete();
 			DataHasChanged();

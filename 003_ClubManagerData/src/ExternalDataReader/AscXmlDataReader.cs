@@ -202,7 +202,10 @@ namespace ClubManagerData.ExternalDataReader
 		private static void getVycDetails(XmlNode node, Member member, ExternalOrganisation yachtingVictoria)
 		{
 			if (member.MembershipDetails.MembershipType == null)
+			{
 				System.Console.WriteLine("Member without membershipType: " + member.Name.FirstName);
+				return;
+			}
 				
 			// don't import details for Associates, Corporates or Honoraries as 
 			if (member.MembershipDetails.MembershipType.MembershipTypeName != "Associate" &&
@@ -312,25 +315,27 @@ namespace ClubManagerData.ExternalDataReader
 		/// </summary>
 		private static DateTime getDateJoined(XmlNode node)
 		{
-			// Throws when the element is absent, which stops the whole import; bad text only falls
-			// back to 1 Jan 1900.
+			// Throws when the element is absent, which stops the whole import; bad text or an
+			// impossible date only falls back to 1 Jan 1900.
 			string dateJoined = node.SelectNodes("membershipDetails/dateJoined")[0].InnerText;
 			int year = 1900;
 			int month = 1;
 			int day = 1;
+			DateTime dateJoinedInDateTimeFormat = new DateTime(year, month, day, 0, 0, 0);
 
 			try
 			{
 				year = Convert.ToInt32(dateJoined.Substring(0, 4));
 				month = Convert.ToInt32(dateJoined.Substring(4, 2));
 				day = Convert.ToInt32(dateJoined.Substring(6, 2));
+				dateJoinedInDateTimeFormat = new DateTime(year, month, day, 0, 0, 0);
 			}	
 			catch(Exception e)
 			{
 				log.Debug("Couldn't convert dateJoined: " + dateJoined, e);
 			}
 
-			return new DateTime(year, month, day, 0, 0, 0);
+			return dateJoinedInDateTimeFormat;
 		}
 
 		// mapping xml element values to existing member types
@@ -407,7 +412,7 @@ namespace ClubManagerData.ExternalDataReader
 						// member's list.
 						int i = clubData.AssetsCollection.Add(new Asset("Generic Rack", clubData.AssetTypesCollection[rackType]));
 						log.Debug("Asset Count: " + clubData.AssetsCollection.Count + " index: " + i);
-						log.Debug("Asset Types Count: " + clubData.AssetTypesCollection[rackType].AssetTypeName);
+						log.Debug("Asset Types Count: " + clubData.AssetTypesCollection.Count);
 						log.Debug("Asset Type: "+ clubData.AssetsCollection[i].AssetTypeName);
 						member.AssetsCollection.Add(clubData.AssetsCollection[i]);
 					}

@@ -184,6 +184,7 @@ namespace ClubManagerData.Filters
 
 		protected void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
 
 		//Not implemented features follow...
@@ -251,11 +252,10 @@ namespace ClubManagerData.Filters
 			{
 				return innerList[index];
 			}
-			// Replacing an item reports ItemAdded, not ItemChanged.
 			set
 			{
 				innerList[index] = value;
-				OnInsertComplete(index,value);
+				OnSetComplete(index,null,value);
 			}
 		}
 
