@@ -60,6 +60,8 @@ namespace TalvoTec
          {
             log.Debug ("Exception assigning form: ", e);
          }
+         if (key != null)
+            key.Close ();
 
          // The position is saved once, on the first visibility change, after which the handler
          // detaches.
@@ -121,6 +123,8 @@ namespace TalvoTec
          {
             log.Debug ("Exception in getting registry keys: ", e);
          }
+         if (key != null)
+            key.Close ();
          form.Closing += new System.ComponentModel.CancelEventHandler(form_Closing);
       }
 
@@ -141,6 +145,7 @@ namespace TalvoTec
                key.SetValue ("y", form.Location.Y);
                key.SetValue("width", form.Width);
                key.SetValue("height", form.Height);
+               key.Close ();
             }
             catch
             { }
@@ -158,6 +163,7 @@ namespace TalvoTec
          RegistryKey key = rootKey.CreateSubKey (panelName);
          key.SetValue ("x", panel.Location.X);
          key.SetValue ("y", panel.Location.Y);
+         key.Close ();
 
          // A new delegate to the same instance method compares equal, so this removes the handler
          // added in HandlePanel.

@@ -65,7 +65,7 @@ namespace TalvoTec
          log.Debug ("FilePath = " + filePath);
 
          // walk through the old ones and remove duplicates.
-         for (int i=0; i < recentFiles.Count; i++)
+         for (int i=0; i < recentFiles.Count && count < 8; i++)
          {
             log.Debug ("Existing File: " + ((string)recentFiles[i]).ToLower());
             // Matching ignores case, because Windows paths are case-insensitive, so a file already

@@ -37,6 +37,11 @@ namespace TalvoTec
          RegistryKey iconKey = appExtKey.CreateSubKey ("DefaultIcon");
          iconKey.SetValue ("", iconPath);
 
+         iconKey.Close ();
+         extensionCommand.Close ();
+         appExtKey.Close ();
+         extensionKey.Close ();
+
          return (true);
       }
 
@@ -49,9 +54,11 @@ namespace TalvoTec
             // If the default value is missing, this looks up "\shell\open\command" at the root,
             // which normally doesn't exist and so returns false.
             RegistryKey appKey = Registry.ClassesRoot.OpenSubKey (extKey.GetValue ("") + "\\shell\\open\\command");
+            extKey.Close ();
             if(appKey != null)
             {
                string appPath = (string) appKey.GetValue ("");
+               appKey.Close ();
 
                log.Debug ("testing for file: " + appPath);
                // Only a trailing " %1" is removed. A quoted path or other arguments make

@@ -122,6 +122,8 @@ namespace TalvoTec
             else
                retVal += c;
          }
+         if (foundAmpersand)
+            retVal += "&";
          return (retVal);
       }
 
@@ -132,15 +134,15 @@ namespace TalvoTec
       /// <returns>A string with only ascii characters.</returns>
       public static string ReplaceAccents(string accentedString)
       {
-         // Only lowercase characters are mapped, and not 'à', 'á' or 'ÿ', so uppercase and other
-         // non-ASCII characters are left unchanged.
-         return accentedString.Replace("â","a").Replace("ã","a").Replace("ä","a").Replace("å","a")
+         // Only lowercase characters are mapped, so uppercase and other non-ASCII characters are
+         // left unchanged.
+         return accentedString.Replace("à","a").Replace("á","a").Replace("â","a").Replace("ã","a").Replace("ä","a").Replace("å","a")
                               .Replace("ç","c").Replace("è","e").Replace("é","e").Replace("ê","e")
                               .Replace("ë","e").Replace("ì","i").Replace("í","i").Replace("î","i")
                               .Replace("ï","i").Replace("ð","o").Replace("ñ","n").Replace("ò","o")
                               .Replace("ó","o").Replace("ô","o").Replace("õ","o").Replace("ö","o")
                               .Replace("ù","u").Replace("ú","u").Replace("û","u").Replace("ü","u")
-                              .Replace("ý","y");
+                              .Replace("ý","y").Replace("ÿ","y");
       }
       /// <summary>
       /// If the entire string is enclosed in double quotes, the outermost quotes are removed.
@@ -204,9 +206,8 @@ namespace TalvoTec
       public static string DencapsulateForCsv (string csvValue)
       {
          string retVal = "";
-         // An empty value goes through unchanged. A single "\"" would make Substring throw,
-         // because its length is 1 and the length passed is -1.
-         if (csvValue.IndexOf ('"', 0) == 0 && csvValue.LastIndexOf ('"') == csvValue.Length-1)
+         // An empty value and a single "\"" go through unchanged.
+         if (csvValue.Length > 1 && csvValue.IndexOf ('"', 0) == 0 && csvValue.LastIndexOf ('"') == csvValue.Length-1)
             retVal = csvValue.Substring (1, csvValue.Length - 2);
          else
             retVal = csvValue;
