@@ -434,15 +434,24 @@ namespace ClubManagerInterface
 		{
 			StartUpdatingData();
 			BinaryFormatter bFormatter = new BinaryFormatter();
-			Stream stream = File.Create(pathToFile);
+			Stream stream = null;
 
-			bFormatter.Serialize(stream, clubData);
-			stream.Close();
-			dataIsDirty = false;
-			EndUpdatingData();
+			try
+			{
+				stream = File.Create(pathToFile);
+				bFormatter.Serialize(stream, clubData);
+				dataIsDirty = false;
+			}
+			finally
+			{
+				if (stream != null)
+					stream.Close();
+				EndUpdatingData();
+			}
 
 			RegistryKey lastFileUsed = Registry.CurrentUser.CreateSubKey(@"Software\IxveRa\ClubManager\Options\");
 			lastFileUsed.SetValue("FileLastUsed", pathToFile);
+			lastFileUsed.Close();
 			RecentlyUsedList myList = new RecentlyUsedList("ClubManager");
 			myList.AddFile(pathToFile);
 		}
@@ -452,8 +461,14 @@ namespace ClubManagerInterface
 			XmlSerializer bFormatter = new XmlSerializer(typeof(ClubData));
 			TextWriter stream = new StreamWriter(pathToFile);
 
-			bFormatter.Serialize(stream, clubData);
-			stream.Close();
+			try
+			{
+				bFormatter.Serialize(stream, clubData);
+			}
+			finally
+			{
+				stream.Close();
+			}
 		}
 
 		/// <summary>
@@ -477,11 +492,13 @@ namespace ClubManagerInterface
 		public bool LoadClubData(string pathToFile)
 		{
 			StartUpdatingData();
-			Stream stream = File.OpenRead(pathToFile);
+			Stream stream = null;
 			BinaryFormatter bFormatter = new BinaryFormatter();
+			bFormatter.Binder = new ClubDataBinder();
 
 			try
 			{
+				stream = File.OpenRead(pathToFile);
 				clubData = (ClubData) bFormatter.Deserialize(stream);
 				clubData.HookupChildEvents();
 			}
@@ -489,7 +506,8 @@ namespace ClubManagerInterface
 			{
 				log.Debug("Exception loading file: ", e);
 				MessageBox.Show("The selected file was not a valid data file.", "Invalid file selected");
-				stream.Close();
+				if (stream != null)
+					stream.Close();
 				EndUpdatingData();
 				return false;
 			}
@@ -503,6 +521,7 @@ namespace ClubManagerInterface
 
 			RegistryKey lastFileUsed = Registry.CurrentUser.CreateSubKey(@"Software\IxveRa\ClubManager\Options\");
 			lastFileUsed.SetValue("FileLastUsed", pathToFile);
+			lastFileUsed.Close();
 			RecentlyUsedList myList = new RecentlyUsedList("ClubManager");
 			myList.AddFile(pathToFile);
 			return true;

@@ -22,7 +22,7 @@ namespace ClubManagerInterface
 		private const double DEFAULT_HEIGHT = 210;
 		private const double DEFAULT_WIDTH = 297;
 
-		private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(MainForm));
+		private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(DesignInvoice));
 
 		private int pictureBoxDefaultHeight;
 		private int pictureBoxDefaultWidth;		
@@ -1260,8 +1260,10 @@ namespace ClubManagerInterface
 		private void LoadInvoice(object sender, System.EventArgs e)
 		{
 			MenuItem menuItem = (MenuItem)sender;
+			if (!CheckSave())
+				return;
 
-			invoiceDetails = (InvoiceDetails)invoices[menuItem.Text];
+			invoiceDetails = ((InvoiceDetails)invoices[menuItem.Text]).Copy();
 			DisplayInvoice(invoiceDetails);
 			
 			this.Text = invoiceDetails.InvoiceName;
@@ -1287,15 +1289,18 @@ namespace ClubManagerInterface
 			{
 				Stream stream = File.OpenRead(fileName);
 				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bformatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();				
+				bformatter.Binder = new ClubDataBinder();
 				
 				try
 				{
 					InvoiceDetails invo = (InvoiceDetails)bformatter.Deserialize(stream);
 					DisplayInvoice(invo);
+					dataNeedsToSave = false;
 				}
 				catch (Exception ex)
 				{
 					log.Debug("Error loading report: ", ex);
+					MessageBox.Show("The selected file was not a valid invoice file.", "Invalid file selected");
 				}
 				finally
 				{
@@ -1303,7 +1308,6 @@ namespace ClubManagerInterface
 				}
 
 			}
-			dataNeedsToSave = false;
 		}
 
 		private void DisplayInvoice(InvoiceDetails invoiceToDisplay)
@@ -1361,6 +1365,7 @@ namespace ClubManagerInterface
 			else
 				rbCustomPaperSize.Checked = true;
 
+			currentExternalMembership = null;
 			cbExternalOrgs.SelectedIndex = -1;
 			cbExternalOrgs.Text = "Select External Organisation...";
 			cbExternalMemberships.Enabled = false;
@@ -1377,7 +1382,7 @@ namespace ClubManagerInterface
 			OpenFileDialog fileDialog = new OpenFileDialog();
 
 			fileDialog.Title = "Select Image File";
-			fileDialog.Filter = "Image Files (*.bmp;*.gif;*.jpg;*.png;*jpe;*.jpeg)|(*.bmp;*.gif;*.jpg;*.png;*jpe;*.jpeg)|All files (*.*)|*.*|JPEG Images (*.jpg)|*.jpg|GIF Images (*.gif)|*.gif|PNG Images (*.png)|*.png|Windows Bitmap (*.bmp)|*.bmp";
+			fileDialog.Filter = "Image Files (*.bmp;*.gif;*.jpg;*.png;*jpe;*.jpeg)|*.bmp;*.gif;*.jpg;*.png;*.jpe;*.jpeg|All files (*.*)|*.*|JPEG Images (*.jpg)|*.jpg|GIF Images (*.gif)|*.gif|PNG Images (*.png)|*.png|Windows Bitmap (*.bmp)|*.bmp";
 			fileDialog.FilterIndex = 0;
 			fileDialog.RestoreDirectory = true;
 			
@@ -1457,7 +1462,7 @@ namespace ClubManagerInterface
 
 			if (fileName != "") 
 			{
-				TalvoTec.FileUtils.AddExtension(fileName, "cminvt");
+				fileName = TalvoTec.FileUtils.AddExtension(fileName, "cminv");
 				try
 				{
 					System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bformatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -1494,7 +1499,7 @@ namespace ClubManagerInterface
 
 				invoiceDetails = GetInvoiceDetailsFromForm();
 				invoiceDetails.InvoiceName = tempInvoiceName;
-				invoices[tempInvoiceName] = invoiceDetails;
+				invoices[tempInvoiceName] = invoiceDetails.Copy();
 				
 				dataNeedsToSave = false;
 				clubDataManager.DataUpdated();
@@ -1597,9 +1602,9 @@ namespace ClubManagerInterface
 			{
 				invoiceDetails.InvoiceName = e.ReportName;
 				if (e.ReplaceReport)
-					invoices[e.ReportName] = invoiceDetails;
+					invoices[e.ReportName] = invoiceDetails.Copy();
 				else
-					invoices.Add(e.ReportName, invoiceDetails);
+					invoices.Add(e.ReportName, invoiceDetails.Copy());
 				
 				dataNeedsToSave = false;
 				UpdateInvoicesMenu();
@@ -1635,7 +1640,7 @@ namespace ClubManagerInterface
 
 		private void rbCustomPaperSize_CheckedChanged(object sender, System.EventArgs e)
 		{
-			dataNeedsToSave = false;
+			dataNeedsToSave = true;
 			ChangePageSizeEnabled(false);
 		}
 

@@ -66,7 +66,7 @@ namespace ClubManagerInterface
 				case (int)FieldNames.Surname:
 					return "Associated Member: Surname";
                 case (int)FieldNames.CombinedName:
-				    return "Asscoiated Member: Combined Name";
+				    return "Associated Member: Combined Name";
 				default:
 					return "";
 			}

@@ -404,24 +404,37 @@ namespace ClubManagerInterface
 					this.Close();
 					return;
 				}
-				// With the header box unchecked, the first line is imported as a member like any
-				// other line.
-				if(chkHasHeaderLine.Checked)
-					importLine = fileToLoad.ReadLine();
-				// ReadLine returns null at end of file, which ends the loop.
-				while(importLine != null)
+				try
 				{
-					Member member = new Member();
-					string[] fieldValues = TextUtils.SplitCsvLine(importLine);
-					foreach (ImportField importField in lstImportData.Items)
+					// With the header box unchecked, the first line is imported as a member like any
+					// other line.
+					if(chkHasHeaderLine.Checked)
+						importLine = fileToLoad.ReadLine();
+					// ReadLine returns null at end of file, which ends the loop.
+					while(importLine != null)
 					{
-						if(importField.ImportToField != null)
-							importField.ImportToField.importField(importField, fieldValues[importField.FieldID], member);
+						// A blank line holds no member.
+						if(importLine.Length == 0)
+						{
+							importLine = fileToLoad.ReadLine();
+							continue;
+						}
+						Member member = new Member();
+						string[] fieldValues = TextUtils.SplitCsvLine(importLine);
+						// A line with fewer columns leaves the fields of the missing ones unset.
+						foreach (ImportField importField in lstImportData.Items)
+						{
+							if(importField.ImportToField != null && importField.FieldID < fieldValues.Length)
+								importField.ImportToField.importField(importField, fieldValues[importField.FieldID], member);
+						}
+						clubDataManager.Members.Add(member);
+						importLine = fileToLoad.ReadLine();
 					}
-					clubDataManager.Members.Add(member);
-					importLine = fileToLoad.ReadLine();
 				}
-				fileToLoad.Close();
+				finally
+				{
+					fileToLoad.Close();
+				}
 				this.Close();
 			}
 		}

@@ -574,6 +574,24 @@ namespace ClubManagerInterface
 
         #endregion
 
+        /// <summary>
+        /// A copy that is edited and stored apart from this invoice: its lists and optional
+        /// membership mappings are its own, while the logo and the club's organisations and types
+        /// are shared.
+        /// </summary>
+        public InvoiceDetails Copy()
+        {
+            InvoiceDetails copy = (InvoiceDetails)MemberwiseClone();
+            copy.freeFormRequiredInvoiceItems = new ArrayList(freeFormRequiredInvoiceItems);
+            copy.freeFormOptionalInvoiceItems = new ArrayList(freeFormOptionalInvoiceItems);
+            copy.officeUseItems = new ArrayList(officeUseItems);
+            copy.cardTypesOptions = new ArrayList(cardTypesOptions);
+            copy.optionalExternalMembershipMappings = new ArrayList();
+            foreach (InvoiceDetailsOptionalExternalMembership mapping in optionalExternalMembershipMappings)
+                copy.optionalExternalMembershipMappings.Add(mapping.Copy());
+            return copy;
+        }
+
         #region ISerializable Members
 
         /// <summary>
@@ -709,9 +727,8 @@ namespace ClubManagerInterface
                 creditCardPaymentText = "I authorise to xxx charge my card for $______";
             }
 
-            // Version 3 added page size and margins. For older data nothing is read here, so
-            // pageSize is left null, presetPageSize false, and width, height and all margins 0;
-            // the constructor defaults of A4, 210 by 297 and 10 are not applied on this path.
+            // Version 3 added page size and margins. Older data gets the constructor defaults of
+            // A4, 210 by 297 and 10.
             if (version >= 3)
             {
                 pageSize = si.GetString("pageSize");
@@ -722,6 +739,17 @@ namespace ClubManagerInterface
                 marginRight = si.GetDouble("marginRight");
                 marginTop = si.GetDouble("marginTop");
                 marginBottom = si.GetDouble("marginBottom");
+            }
+            else
+            {
+                pageSize = "A4";
+                presetPageSize = true;
+                width = DEFAULT_WIDTH;
+                height = DEFAULT_HEIGHT;
+                marginLeft = DEFAULT_MARGIN;
+                marginRight = DEFAULT_MARGIN;
+                marginTop = DEFAULT_MARGIN;
+                marginBottom = DEFAULT_MARGIN;
             }
             // Version 4 added the optional items heading. Older data gets the same default the
             // constructor uses.

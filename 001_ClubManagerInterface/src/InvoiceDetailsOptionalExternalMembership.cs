@@ -81,6 +81,11 @@ namespace ClubManagerInterface
 			set { membershipTypeFilter = value; }
 		}
 
+		public InvoiceDetailsOptionalExternalMembership Copy()
+		{
+			return (InvoiceDetailsOptionalExternalMembership) MemberwiseClone();
+		}
+
 		// Serialization
 
 		static int classVersion = 2;

@@ -71,8 +71,8 @@ namespace ClubManagerReporting
 					((ReportRunner)(reportDrivers[0])).ReportComplete += new ReportRunner.ReportCompleteDelegate(reportRunner_ReportComplete);
 					lastThread = new Thread(new ThreadStart(((ReportRunner)(reportDrivers[0])).RunReport));
 					reportStatus.reportName = ((ReportRunner)(reportDrivers[0])).FileName;
-					lastThread.Start();
 					isRunning = true;
+					lastThread.Start();
 				}
 			}
 		}
@@ -128,11 +128,16 @@ namespace ClubManagerReporting
 
 
 		/// <summary>
-		/// Raised from the rendering thread after the stream is closed. It removes the finished
-		/// head and starts the next queued report.
+		/// Raised from the rendering thread after the stream is closed, and handed on to the
+		/// window's thread. It removes the finished head and starts the next queued report.
 		/// </summary>
 		private void reportRunner_ReportComplete(Driver driver)
 		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new ReportRunner.ReportCompleteDelegate(reportRunner_ReportComplete), new object[] {driver});
+				return;
+			}
 			log.Debug("Reporting Complete");
 			reportDrivers.RemoveAt(0);
 			UpdateStatusBar();

@@ -56,7 +56,8 @@ namespace ClubManagerReporting
 			{
 			}
 
-			ReportComplete(currentDriver);
+			if (ReportComplete != null)
+				ReportComplete(currentDriver);
 					
 		}
 
