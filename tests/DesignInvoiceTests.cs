@@ -16,6 +16,37 @@ namespace ClubManager.Tests
 			throw new System.InvalidOperationException(typeof(T).Name + " is not open");
 		}
 
+		/// <summary>
+		/// Runs the action and presses the named button of the message box that it shows.
+		/// </summary>
+		private static void Answer(string button, System.Action action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+					foreach (Control control in open.Controls)
+						if (open.GetType().Name == "MessageBoxForm" && control is Button && control.Text.Replace("&", "") == button)
+						{
+							timer.Stop();
+							((Button) control).PerformClick();
+							return;
+						}
+			};
+			timer.Start();
+			action();
+			timer.Dispose();
+		}
+
+		private static void SaveAs(DesignInvoice form, string name)
+		{
+			MemberListTests.Menu(form, "Invoices", "Save Invoice As...").PerformClick();
+			ReportSaveDialog saveDialog = OpenForm<ReportSaveDialog>();
+			MemberListTests.Find<TextBox>(saveDialog, "txtName").Text = name;
+			MemberListTests.Find<Button>(saveDialog, "btnSave").PerformClick();
+		}
+
 		[Fact]
 		public void DesignIsSavedLoadedAndDeletedThroughTheDialogs()
 		{
@@ -27,10 +58,7 @@ namespace ClubManager.Tests
 			MemberListTests.Find<CheckBox>(form, "chkAllowDiscount").Checked = false;
 			MemberListTests.Find<ComboBox>(form, "cbPageSize").Text = "Letter";
 
-			MemberListTests.Menu(form, "Invoices", "Save Invoice As...").PerformClick();
-			ReportSaveDialog saveDialog = OpenForm<ReportSaveDialog>();
-			MemberListTests.Find<TextBox>(saveDialog, "txtName").Text = "Renewal";
-			MemberListTests.Find<Button>(saveDialog, "btnSave").PerformClick();
+			SaveAs(form, "Renewal");
 
 			InvoiceDetails saved = (InvoiceDetails) manager.Invoices["Renewal"];
 			Assert.Equal("Renewal", saved.InvoiceName);
@@ -42,10 +70,18 @@ namespace ClubManager.Tests
 
 			MemberListTests.Find<TextBox>(form, "txtHeaderText").Text = "changed";
 			MemberListTests.Find<CheckBox>(form, "chkAllowDiscount").Checked = true;
-			loadMenu.PerformClick();
+			// loading asks first: Cancel keeps the edits, No drops them
+			Answer("Cancel", loadMenu.PerformClick);
+			Assert.Equal("changed", MemberListTests.Find<TextBox>(form, "txtHeaderText").Text);
+			Answer("No", loadMenu.PerformClick);
 			Assert.Equal("Northbay Boats", MemberListTests.Find<TextBox>(form, "txtHeaderText").Text);
 			Assert.False(MemberListTests.Find<CheckBox>(form, "chkAllowDiscount").Checked);
 			Assert.Equal("Letter", MemberListTests.Find<ComboBox>(form, "cbPageSize").Text);
+			// a custom paper size is an edit too
+			MemberListTests.Find<RadioButton>(form, "rbCustomPaperSize").Checked = true;
+			Answer("Cancel", loadMenu.PerformClick);
+			Assert.True(MemberListTests.Find<RadioButton>(form, "rbCustomPaperSize").Checked);
+			Answer("No", loadMenu.PerformClick);
 
 			// cancelling the save dialog saves nothing
 			MemberListTests.Menu(form, "Invoices", "Save Invoice As...").PerformClick();
@@ -58,6 +94,38 @@ namespace ClubManager.Tests
 			MemberListTests.Find<Button>(deleteDialog, "btnDelete").PerformClick();
 			Assert.Empty(manager.Invoices);
 			Assert.Empty(form.Menu.MenuItems[2].MenuItems);
+			form.Dispose();
+		}
+
+		[Fact]
+		public void SavingALoadedDesignAsANewOneLeavesTheLoadedOneAsItWas()
+		{
+			ClubDataManager manager = ClubDataManagerTests.LoadedClub();
+			DesignInvoice form = new DesignInvoice(manager);
+			form.Show();
+			SaveAs(form, "Renewal");
+			MemberListTests.Menu(form, "File", "New Invoice").PerformClick();
+			SaveAs(form, "Other");
+			MemberListTests.Menu(form, "Load Invoice", "Renewal").PerformClick();
+			MemberListTests.Find<ComboBox>(form, "cbExternalOrgs").SelectedIndex = 0;
+			MemberListTests.Find<ComboBox>(form, "cbExternalMemberships").SelectedIndex = 0;
+			MemberListTests.Find<CheckBox>(form, "chkAllowExternalMembership").Checked = true;
+			MemberListTests.Find<TextBox>(form, "txtInvoiceTitle").Text = "Fees 2028";
+			SaveAs(form, "Copy");
+
+			InvoiceDetails renewal = (InvoiceDetails) manager.Invoices["Renewal"];
+			InvoiceDetails copy = (InvoiceDetails) manager.Invoices["Copy"];
+			Assert.Equal("Renewal", renewal.InvoiceName);
+			Assert.Equal("Membership Fees", renewal.InvoiceTitle);
+			Assert.Empty(renewal.OptionalExternalMembershipMappings);
+			Assert.Equal("Copy", copy.InvoiceName);
+			Assert.Equal("Fees 2028", copy.InvoiceTitle);
+			Assert.Single(copy.OptionalExternalMembershipMappings);
+
+			// the membership chosen for the copy does not follow into the next design loaded
+			MemberListTests.Menu(form, "Load Invoice", "Other").PerformClick();
+			MemberListTests.Menu(form, "Invoices", "Save Invoice...").PerformClick();
+			Assert.Empty(((InvoiceDetails) manager.Invoices["Other"]).OptionalExternalMembershipMappings);
 			form.Dispose();
 		}
 
