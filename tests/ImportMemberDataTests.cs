@@ -51,7 +51,8 @@ namespace ClubManager.Tests
 			import();
 
 			Assert.True(form.IsDisposed);
-			Assert.Equal(2, manager.Members.Count);
+			// a line with fewer columns still makes a member, a blank line makes none
+			Assert.Equal(3, manager.Members.Count);
 			Member cara = manager.Members[0];
 			Assert.Equal("Moss, Jr", cara.Name.Surname);
 			Assert.Equal(DateTime.Parse("1/2/2003"), cara.MembershipDetails.DateJoined);
@@ -63,9 +64,13 @@ namespace ClubManager.Tests
 			Assert.Equal(new Member().MembershipDetails.DateJoined, dan.MembershipDetails.DateJoined);
 			Assert.Same(manager.ClubMembershipTypes["Junior"], dan.MembershipDetails.MembershipType);
 			Assert.Equal("555 \"home\"", dan.MemberInformation["Phone"]);
+			Member eve = manager.Members[2];
+			Assert.Equal("Eve", eve.Name.FirstName);
+			Assert.Equal("Zed", eve.Name.Surname);
+			Assert.Equal(new Member().MembershipDetails.DateJoined, eve.MembershipDetails.DateJoined);
 
 			Assert.True(manager.DataIsDirty);
-			Assert.Equal(2, MemberListTests.Find<ListBox>(mainForm, "lstMembers").Items.Count);
+			Assert.Equal(3, MemberListTests.Find<ListBox>(mainForm, "lstMembers").Items.Count);
 		}
 
 		[Fact]
@@ -76,8 +81,8 @@ namespace ClubManager.Tests
 			link(0, "First Name");
 			import();
 
-			Assert.Equal(3, manager.Members.Count);
-			Assert.Contains("Given", new[] {manager.Members[0].Name.FirstName, manager.Members[1].Name.FirstName, manager.Members[2].Name.FirstName});
+			Assert.Equal(4, manager.Members.Count);
+			Assert.Contains("Given", new[] {manager.Members[0].Name.FirstName, manager.Members[1].Name.FirstName, manager.Members[2].Name.FirstName, manager.Members[3].Name.FirstName});
 		}
 
 		[Fact]
