@@ -49,6 +49,17 @@ namespace ClubManager.Tests
 			Assert.Equal("R2", ann.FinancialDetails.CurrentDetail.ReceiptNumber);
 			Assert.Equal("ann@example.org", ann.MemberInformation["Email Address"]);
 			Assert.True(ann.MemberInformation.Contains("Mobile Phone"));
+
+			// an unknown type code or rack type, or an impossible date, does not stop the import
+			string odd = Path.GetTempFileName();
+			File.WriteAllText(odd, File.ReadAllText(DataFile("club.xml")).Replace(">F<", ">X<")
+				.Replace("Top Rack", "Kayak Rack").Replace("19990101", "19991301"));
+			manager.LoadAscXmlDataFile(odd);
+			Assert.Equal(2, manager.Members.Count);
+			Assert.Null(manager.Members[0].MembershipDetails.MembershipType);
+			Assert.Empty(manager.Members[0].ExternalMembershipsCollection);
+			Assert.Null(manager.Members[0].AssetsCollection[0].AssetType);
+			Assert.Equal(new DateTime(1900, 1, 1), manager.Members[1].MembershipDetails.DateJoined);
 		}
 
 		[Fact]

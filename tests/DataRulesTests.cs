@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using ClubManagerData;
 using ClubManagerData.Filters;
 using Xunit;
@@ -138,6 +141,140 @@ namespace ClubManager.Tests
 			Assert.True(ann.MemberInformation.Contains("Sex"));
 			ann.MemberInformation["Sex"] = "F";
 			Assert.Equal("", defaults["Sex"]);
+		}
+
+		/// <summary>
+		/// Records each ListChanged a bound view would get, as "ItemAdded 0" and so on.
+		/// </summary>
+		private static ArrayList changesOf(IBindingList list)
+		{
+			ArrayList changes = new ArrayList();
+			list.ListChanged += delegate(object sender, ListChangedEventArgs e) { changes.Add(e.ListChangedType + " " + e.NewIndex); };
+			return changes;
+		}
+
+		[Fact]
+		public void ReplacingRemovingAndClearingTellViewsAndTheClub()
+		{
+			int changed = 0;
+			AssetTypesExtendedCollection assetTypes = new AssetTypesExtendedCollection();
+			assetTypes.ClubManagerDataChanged += delegate { changed++; };
+			AssetType rack = new AssetType("Rack");
+			AssetType locker = new AssetType("Locker");
+			assetTypes.Add(rack);
+			ArrayList changes = changesOf(assetTypes);
+			assetTypes["Locker"] = locker;
+			Assert.Equal(2, changed);
+			assetTypes[0] = new AssetType("Rack");
+			rack.Cost = 5;
+			assetTypes["Locker"] = new AssetType("Locker");
+			locker.Cost = 5;
+			assetTypes[0].Cost = 6;
+			((IList) assetTypes).Remove(assetTypes[1]);
+			assetTypes.Clear();
+			Assert.Equal(new object[] {"ItemAdded 1", "ItemChanged 0", "ItemChanged 1", "ItemDeleted 1", "Reset -1"}, changes.ToArray());
+			Assert.Equal(7, changed);
+
+			changed = 0;
+			AssetsExtendedCollection assets = new AssetsExtendedCollection();
+			assets.ClubManagerDataChanged += delegate { changed++; };
+			Asset first = new Asset("Rack 1", rack);
+			assets.Add(first);
+			changes = changesOf(assets);
+			assets[0] = new Asset("Rack 2", rack);
+			first.AssetName = "old";
+			((IList) assets)[0] = new Asset("Rack 3", rack);
+			Assert.Equal(1, ((IList) assets).Add(new Asset("Rack 4", rack)));
+			((IList) assets).Insert(0, new Asset("Rack 5", rack));
+			assets[0].AssetName = "Rack 6";
+			assets.Clear();
+			Assert.Equal(new object[] {"ItemChanged 0", "ItemChanged 0", "ItemAdded 1", "ItemAdded 0", "Reset -1"}, changes.ToArray());
+			Assert.Equal(7, changed);
+
+			ChildMembersExtendedCollection children = new ChildMembersExtendedCollection();
+			changed = 0;
+			children.ClubManagerDataChanged += delegate { changed++; };
+			children.Add(new ChildMember("Tom", "Lee", end()));
+			changes = changesOf(children);
+			children["Tom"] = new ChildMember("Tom", "Leigh", end());
+			((IList) children).Remove(children[0]);
+			children.Add(new ChildMember("Sue", "Lee", end()));
+			children.Clear();
+			Assert.Equal(new object[] {"ItemChanged 0", "ItemDeleted 0", "ItemAdded 0", "Reset -1"}, changes.ToArray());
+			Assert.Equal(5, changed);
+
+			ExternalOrganisation organisation = new ExternalOrganisation("Yachting");
+			ExternalOrganisationsExtendedCollection organisations = new ExternalOrganisationsExtendedCollection();
+			organisations.Add(organisation);
+			changes = changesOf(organisations);
+			organisations["Yachting"] = new ExternalOrganisation("Yachting");
+			organisations.Remove(organisation);
+			Assert.Equal(new object[] {"ItemChanged 0"}, changes.ToArray());
+
+			changed = 0;
+			ExternalMembershipsExtendedCollection memberships = new ExternalMembershipsExtendedCollection();
+			memberships.ClubManagerDataChanged += delegate { changed++; };
+			memberships.Add(new ExternalMembership(organisation, true, null, "1", senior, end(), end()));
+			changes = changesOf(memberships);
+			ExternalMembership replacement = new ExternalMembership(organisation, true, null, "2", senior, end(), end());
+			memberships[0] = replacement;
+			replacement.MembershipNumber = "3";
+			memberships.RemoveAt(0);
+			replacement.MembershipNumber = "4";
+			Assert.Equal(new object[] {"ItemChanged 0", "ItemDeleted 0"}, changes.ToArray());
+			Assert.Equal(4, changed);
+
+			changed = 0;
+			MemberInformationExtendedCollection information = new MemberInformationExtendedCollection();
+			information.ClubManagerDataChanged += delegate { changed++; };
+			MemberInformation email = new MemberInformation("Email", "a");
+			information.Add(email);
+			changes = changesOf(information);
+			information[0] = new MemberInformation("Email", "b");
+			email.InformationValue = "c";
+			Assert.Equal(new object[] {"ItemChanged 0"}, changes.ToArray());
+			Assert.Equal(2, changed);
+
+			MembershipTypesCollection types = new MembershipTypesCollection();
+			types.Add(senior);
+			changes = changesOf(types);
+			types[0] = junior;
+			MemberFiltersCollection filters = new MemberFiltersCollection();
+			filters.Add(new SingleMemberFilter(new Member()));
+			ArrayList filterChanges = changesOf(filters);
+			((IList) filters)[0] = new SingleMemberFilter(new Member());
+			Assert.Equal(new object[] {"ItemChanged 0"}, changes.ToArray());
+			Assert.Equal(new object[] {"ItemChanged 0"}, filterChanges.ToArray());
+		}
+
+		[Fact]
+		public void APaymentSetLaterReportsItsChanges()
+		{
+			FinancialDetails details = new FinancialDetails();
+			int changed = 0;
+			details.ClubManagerDataChanged += delegate { changed++; };
+			FinancialDetail payment = new FinancialDetail(end(), "R1");
+			details.CurrentDetail = payment;
+			payment.ReceiptNumber = "R2";
+			Assert.Equal(2, changed);
+		}
+
+		[Fact]
+		public void ListsReadFromAFileTellViewsOfAClear()
+		{
+			IBindingList[] lists = {new AssetTypesCollection(), new AssetsCollection(), new ChildMembersCollection(),
+				new ExternalOrganisationsCollection(), new ExternalMembershipsCollection(), new MemberInformationCollection(),
+				new MembershipTypesCollection()};
+			foreach (IBindingList list in lists)
+			{
+				MemoryStream stream = new MemoryStream();
+				new BinaryFormatter().Serialize(stream, list);
+				stream.Position = 0;
+				IBindingList loaded = (IBindingList) new BinaryFormatter().Deserialize(stream);
+				ArrayList changes = changesOf(loaded);
+				loaded.Clear();
+				Assert.Equal(new object[] {"Reset -1"}, changes.ToArray());
+			}
 		}
 	}
 }

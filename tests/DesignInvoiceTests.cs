@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using ClubManagerData;
 using ClubManagerInterface;
@@ -143,6 +145,7 @@ namespace ClubManager.Tests
 			mapping.MembershipTypeFilter = new ClubManagerData.Filters.MembershipTypeFilter(allowed);
 			invoice.OptionalExternalMembershipMappings.Add(mapping);
 			invoice.IncludeOptionalExternalMembership = true;
+			invoice.Logo = new System.Drawing.Bitmap(2, 2);
 			manager.Invoices["Optional"] = invoice;
 			string path = Path.GetTempFileName();
 			manager.SaveClubData(path);
@@ -152,12 +155,23 @@ namespace ClubManager.Tests
 			reopened.LoadClubData(path);
 			InvoiceDetails loaded = (InvoiceDetails) reopened.Invoices["Optional"];
 			Assert.True(loaded.IncludeOptionalExternalMembership);
+			Assert.Equal(2, loaded.Logo.Width);
 			InvoiceDetailsOptionalExternalMembership loadedMapping = (InvoiceDetailsOptionalExternalMembership) loaded.OptionalExternalMembershipMappings[0];
 			Assert.Same(reopened.ClubExternalOrganisations[0], loadedMapping.ExtrernalOrg);
 			Assert.Equal("junior", loadedMapping.ExternalMembership.MembershipTypeName);
 			Assert.True(loadedMapping.ForAssociatedMember);
 			Assert.Equal(18, loadedMapping.MaximumAge);
 			Assert.Same(reopened.ClubMembershipTypes["Family"], loadedMapping.MembershipTypeFilter.AllowedMembershipTypes[0]);
+
+			// a design saved before page sizes were kept gets the page of a new one
+			SerializationInfo info = new SerializationInfo(typeof(InvoiceDetails), new FormatterConverter());
+			info.AddValue("classVersion", 1);
+			info.AddValue("logo", null, typeof(System.Drawing.Bitmap));
+			InvoiceDetails old = (InvoiceDetails) System.Activator.CreateInstance(typeof(InvoiceDetails),
+				BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] {info, new StreamingContext()}, null);
+			Assert.Equal("A4", old.PageSize);
+			Assert.True(old.PresetPageSize);
+			Assert.Equal(new double[] {210, 297, 10, 10}, new double[] {old.Width, old.Height, old.MarginTop, old.MarginLeft});
 		}
 	}
 }

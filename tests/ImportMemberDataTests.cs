@@ -110,5 +110,11 @@ namespace ClubManager.Tests
 		{
 			Assert.Equal(new[] {"a", "b,c", "say \"hi\"", ""}, TextUtils.SplitCsvLine("a,\"b,c\",\"say \"\"hi\"\"\","));
 		}
+
+		[Fact]
+		public void ReplaceAccentsGivesPlainLetters()
+		{
+			Assert.Equal("voila a cafe", TextUtils.ReplaceAccents("voilà á café"));
+		}
 	}
 }
