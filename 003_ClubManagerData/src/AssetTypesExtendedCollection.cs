@@ -438,11 +438,7 @@ namespace ClubManagerData
 
 		void IList.Remove(object value)
 		{
-			int index=innerList.IndexOf(value);
-			((AssetType)value).ClubManagerDataChanged -= new AssetType.ClubDataChangedEventHandler(ChildDataHasChanged);
-			innerList.Remove(value);
-			OnRemoveComplete(index,value);
-			DataHasChanged();
+			Remove((AssetType)value);
 		}
 
 		bool IList.Contains(object value)

@@ -375,11 +375,7 @@ namespace ClubManagerData
 			}
 			set
 			{
-				((Asset) myInnerList[index]).ClubManagerDataChanged -= new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
-				((Asset) value).ClubManagerDataChanged += new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
-				myInnerList[index] = value;
-				OnSetComplete(index,null,value);
-				DataHasChanged();
+				this[index] = (Asset) value;
 			}
 		}
 
@@ -440,11 +436,7 @@ namespace ClubManagerData
 
 		int IList.Add(object value)
 		{
-			((Asset) value).ClubManagerDataChanged += new Asset.ClubDataChangedEventHandler(this.ChildDataHasChanged);
-			int index = myInnerList.Add(value);
-			OnInsertComplete(index,value); 
-			DataHasChanged();
-			return index;
+			return Add((Asset) value);
 		}
 
 		/// <summary>
