@@ -24,15 +24,13 @@ namespace TalvoTec
 
       public static string getDateTime ()
       {
-         DateTime dt = DateTime.Now;
          // Uses local time, not UTC, so the string depends on the machine's time zone.
-         return(getDateTime (dt, false));
+         return(getDateTime (DateTime.Now, false));
       }
 
       public static string getDateTime (bool includeMS)
       {
-         DateTime dt = DateTime.Now;
-         return (getDateTime (dt, includeMS));
+         return (getDateTime (DateTime.Now, includeMS));
       }
 
       /// <summary>

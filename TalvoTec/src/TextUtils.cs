@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 namespace TalvoTec
 {
    /// <summary>
-   /// Utilities dealding with manipulations of text.
+   /// Utilities dealing with manipulations of text.
    /// </summary>
    public class TextUtils
    {

@@ -73,7 +73,7 @@ namespace TalvoTec
             if (filePath.ToLower () != ((string) recentFiles[i]).ToLower())
             {
                count++;
-               applicationRecentFilesKey.SetValue (count.ToString (), (String)recentFiles[i]);
+               applicationRecentFilesKey.SetValue (count.ToString (), recentFiles[i]);
             }
          }
 
