@@ -238,7 +238,7 @@ namespace ClubManagerData
 				member.ExternalMembershipsCollection.Remove (externalOrganisation, membershipType); 
 		}
 
-		#region Construcotrs and De-serialisation, ISerialisation Implementation
+		#region Constructors and De-serialisation, ISerialisation Implementation
 		/// <summary>
 		/// An empty club. Child events are not hooked here: the owner calls HookupChildEvents once.
 		/// </summary>

@@ -52,7 +52,7 @@ namespace ClubManagerData
 		public Member this[int index]
 		{
 			get {  return (Member)(this.List[index]);      }
-			set {  this.List[index]= (Member)value;       }    
+			set {  this.List[index]= value;       }    
 		}
 		// List of all inner objects
 		public System.Collections.ArrayList InnerList
@@ -72,14 +72,14 @@ namespace ClubManagerData
 			switch (fieldToSortBy)
 			{
 				case "FirstName":
-					MembersCollectionComparerFirstName pComparer = new MembersCollectionComparerFirstName();
+					MembersCollectionComparerFirstName firstNameComparer = new MembersCollectionComparerFirstName();
 					// ArrayList.Sort is not stable, so members the comparer ranks equal may change
 					// their relative order.
-					base.InnerList.Sort(pComparer); // Sort using specified comparer
+					base.InnerList.Sort(firstNameComparer); // Sort using specified comparer
 					break;
 				default:
-					MembersCollectionComparerSurname cComparer = new MembersCollectionComparerSurname();
-					base.InnerList.Sort(cComparer); // Sort using specified comparer
+					MembersCollectionComparerSurname surnameComparer = new MembersCollectionComparerSurname();
+					base.InnerList.Sort(surnameComparer); // Sort using specified comparer
 					break;
 			}
 		}

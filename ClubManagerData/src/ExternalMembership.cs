@@ -145,7 +145,7 @@ namespace ClubManagerData
 				ClubManagerDataChanged( this, new ClubManagerDataChangedEventArgs(this) );
 		}
 
-		#region Construcotrs and De-serialisation, ISerialisation Implementation
+		#region Constructors and De-serialisation, ISerialisation Implementation
 		/// <summary>
 		/// For XmlSerializer, which needs a parameterless constructor.
 		/// </summary>

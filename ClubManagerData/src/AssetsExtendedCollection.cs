@@ -175,15 +175,15 @@ namespace ClubManagerData
 		#endregion
 		public void RemoveAssets(AssetType assetTypeToRemove)
 		{
-			ArrayList Assets2Remove = new ArrayList();
+			ArrayList assetsToRemove = new ArrayList();
 			// Matches are gathered first because removing while enumerating myInnerList would
 			// throw.
-			foreach (Asset ass in myInnerList)
-				if (ass.AssetType==assetTypeToRemove)
-					Assets2Remove.Add(ass);
+			foreach (Asset asset in myInnerList)
+				if (asset.AssetType==assetTypeToRemove)
+					assetsToRemove.Add(asset);
 			// Remove raises ItemDeleted and a data change for each match.
-			foreach (Asset ass in Assets2Remove)
-				this.Remove(ass);
+			foreach (Asset asset in assetsToRemove)
+				this.Remove(asset);
 		}
 
         public void CopyTo(Asset[] array, int index)

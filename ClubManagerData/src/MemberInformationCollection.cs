@@ -80,7 +80,7 @@ namespace ClubManagerData
 		public MemberInformation this[int index]
 		{
 			get {  return (MemberInformation)(this.List[index]);      }
-			set {  this.List[index]= (MemberInformation)value;       }    
+			set {  this.List[index]= value;       }    
 		}
 
 		/// <summary>

@@ -12,9 +12,9 @@ namespace ClubManagerData
 	{
 		public int Compare( object x, object y )
 		{
-			ExternalOrganisation xx = (ExternalOrganisation) x;
-			ExternalOrganisation yy = (ExternalOrganisation) y;
-			return xx.OrganisationName.CompareTo(yy.OrganisationName);
+			ExternalOrganisation organisationX = (ExternalOrganisation) x;
+			ExternalOrganisation organisationY = (ExternalOrganisation) y;
+			return organisationX.OrganisationName.CompareTo(organisationY.OrganisationName);
 		}
 	}
 }

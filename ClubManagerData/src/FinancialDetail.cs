@@ -98,9 +98,9 @@ namespace ClubManagerData
 	{
 		public int Compare( object x, object y )
 		{
-			FinancialDetail xx = (FinancialDetail) x;
-			FinancialDetail yy = (FinancialDetail) y;
-			return xx.PaidUntil.CompareTo(yy.PaidUntil);
+			FinancialDetail detailX = (FinancialDetail) x;
+			FinancialDetail detailY = (FinancialDetail) y;
+			return detailX.PaidUntil.CompareTo(detailY.PaidUntil);
 		}
 	}
 }

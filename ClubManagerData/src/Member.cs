@@ -71,7 +71,7 @@ namespace ClubManagerData
 			memberInformation = new MemberInformationExtendedCollection();
 
 			//may have financial info
-			financialDetails = new FinancialDetails(); ;
+			financialDetails = new FinancialDetails();
 
 			//might have child Members
 			childMembersCollection = new ChildMembersExtendedCollection();
@@ -273,11 +273,11 @@ namespace ClubManagerData
 		{
 			bool returnval = false;
 			
-			foreach (ExternalMembership eid in this.externalMembershipsCollection)
+			foreach (ExternalMembership externalMembership in this.externalMembershipsCollection)
 			{
 				// Reference comparison, so an equal but distinct ExternalOrganisation object does
 				// not match. Memberships held for children count as well as the member's own.
-				if ( (object) eid.ExternalOrganisation == (object) externalOrg )
+				if ( externalMembership.ExternalOrganisation == externalOrg )
 				{
 					returnval = true;
 				}
@@ -290,12 +290,12 @@ namespace ClubManagerData
 		{
 			bool returnval = false;
 			
-			foreach (ExternalMembership eid in this.externalMembershipsCollection)
+			foreach (ExternalMembership externalMembership in this.externalMembershipsCollection)
 			{
 				// Only memberships held for a child are considered.
-				if ( !eid.ForPrimaryMember )
+				if ( !externalMembership.ForPrimaryMember )
 				{
-					if ( (object) eid.ExternalOrganisation == (object) externalOrg && (object) eid.ChildMember == (object) childMember)
+					if ( externalMembership.ExternalOrganisation == externalOrg && externalMembership.ChildMember == childMember)
 					{
 						returnval = true;
 					}
