@@ -21,7 +21,7 @@ namespace ClubManagerReporting
 		/// Queue of ReportRunner objects. Index 0 is the one rendering, and it is removed only when
 		/// it completes.
 		/// </summary>
-		private ArrayList reportDrivers = new ArrayList();
+		private ArrayList reportRunners = new ArrayList();
 		private ClubManagerReporting.Controls.ReportStatus reportStatus;
 		/// <summary>
 		/// Required designer variable.
@@ -51,26 +51,26 @@ namespace ClubManagerReporting
 		
 		public void AddDriver(Driver driver, FileOutputStream outputStream, string fileName)
 		{
-			reportDrivers.Add(new ReportRunner(driver, outputStream, fileName));
+			reportRunners.Add(new ReportRunner(driver, outputStream, fileName));
 			UpdateStatusBar();
 			RunReports();
 		}
 
 		private void UpdateStatusBar()
 		{
-			reportStatus.SetReportsLeftToRun(reportDrivers.Count);
+			reportStatus.SetReportsLeftToRun(reportRunners.Count);
 		}
 
 		private void RunReports()
 		{
-			if(reportDrivers.Count > 0)
+			if(reportRunners.Count > 0)
 			{
 				// isRunning keeps at most one rendering thread; later reports wait in the queue.
 				if(isRunning == false)
 				{
-					((ReportRunner)(reportDrivers[0])).ReportComplete += new ReportRunner.ReportCompleteDelegate(reportRunner_ReportComplete);
-					lastThread = new Thread(new ThreadStart(((ReportRunner)(reportDrivers[0])).RunReport));
-					reportStatus.reportName = ((ReportRunner)(reportDrivers[0])).FileName;
+					((ReportRunner)(reportRunners[0])).ReportComplete += new ReportRunner.ReportCompleteDelegate(reportRunner_ReportComplete);
+					lastThread = new Thread(new ThreadStart(((ReportRunner)(reportRunners[0])).RunReport));
+					reportStatus.reportName = ((ReportRunner)(reportRunners[0])).FileName;
 					isRunning = true;
 					lastThread.Start();
 				}
@@ -85,7 +85,7 @@ namespace ClubManagerReporting
 
 		public int ReportsLeftToRunCount
 		{
-			get{return reportDrivers.Count;}
+			get{return reportRunners.Count;}
 		}
 
 
@@ -139,7 +139,7 @@ namespace ClubManagerReporting
 				return;
 			}
 			log.Debug("Reporting Complete");
-			reportDrivers.RemoveAt(0);
+			reportRunners.RemoveAt(0);
 			UpdateStatusBar();
 			isRunning = false;
 			RunReports();

@@ -46,11 +46,11 @@ namespace ClubManagerReporting
 
 			// Opens the finished file with its associated program, and any failure to launch is
 			// ignored.
-			Process pr = new Process();
-			pr.StartInfo.FileName = fileName;
+			Process process = new Process();
+			process.StartInfo.FileName = fileName;
 			try
 			{
-				pr.Start();
+				process.Start();
 			}
 			catch
 			{

@@ -45,8 +45,7 @@ namespace ClubManagerReporting
 		/// </summary>
 		public static void TransformAndGenerateReport(ClubData clubData, string pathToReportTemplate, string pathToOutput)
 		{
-			XslTransform xslTransform;
-			xslTransform = new XslTransform();
+			XslTransform xslTransform = new XslTransform();
 			xslTransform.Load(pathToReportTemplate);
 			TransformAndGenerateReport(IntermediateXmlCreator.CreateIntermediateXml(clubData), xslTransform, pathToOutput);
 		}
@@ -58,8 +57,7 @@ namespace ClubManagerReporting
 
 		public static void TransformAndGenerateReport(ClubData clubData, MembersExtendedCollection members, BillItemsCollection billItems, BillItemsCollection optionalBillItems, string pathToReportTemplate, string pathToOutput)
 		{
-			XslTransform xslTransform;
-			xslTransform = new XslTransform();
+			XslTransform xslTransform = new XslTransform();
 			xslTransform.Load(pathToReportTemplate);
 			TransformAndGenerateReport(IntermediateXmlCreator.CreateIntermediateXml(clubData, members, billItems, optionalBillItems), xslTransform, pathToOutput);
 		}
@@ -98,8 +96,7 @@ namespace ClubManagerReporting
 		{
 			java.io.StringReader stringReader = new java.io.StringReader(xmldocFo);
 			
-			string assemblyPath;
-			assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\graphics\\";			
+			string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\graphics\\";			
 			// Drops the first six characters of the directory derived from the code base URI,
 			// leaving a plain path that ends in \graphics\.
 			assemblyPath = assemblyPath.Substring(6,assemblyPath.Length-6);

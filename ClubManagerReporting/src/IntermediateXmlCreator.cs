@@ -57,17 +57,17 @@ namespace ClubManagerReporting
 		private static void CreateMemberNameNode(Member member, XmlNode memberNode, XmlDocument xmlDoc)
 		{
 			XmlNode name = CreateNode(memberNode, "name", xmlDoc);
-			XmlNode f = CreateNode(name, "fname", xmlDoc);
-			XmlNode p = CreateNode(name, "pname", xmlDoc);
-			XmlNode s = CreateNode(name, "surname", xmlDoc);
-			XmlNode t = CreateNode(name, "title", xmlDoc);
-			XmlNode d = CreateNode(name, "displayname", xmlDoc);
+			XmlNode firstName = CreateNode(name, "fname", xmlDoc);
+			XmlNode preferredName = CreateNode(name, "pname", xmlDoc);
+			XmlNode surname = CreateNode(name, "surname", xmlDoc);
+			XmlNode title = CreateNode(name, "title", xmlDoc);
+			XmlNode displayName = CreateNode(name, "displayname", xmlDoc);
 
-			f.InnerText = member.Name.FirstName;
-			p.InnerText = member.Name.PreferredName;
-			s.InnerText = member.Name.Surname;
-			t.InnerText = member.Name.Title;
-			d.InnerText = member.Name.DisplayName;
+			firstName.InnerText = member.Name.FirstName;
+			preferredName.InnerText = member.Name.PreferredName;
+			surname.InnerText = member.Name.Surname;
+			title.InnerText = member.Name.Title;
+			displayName.InnerText = member.Name.DisplayName;
 		}
 
 		/// <summary>
