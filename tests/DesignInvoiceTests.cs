@@ -157,7 +157,7 @@ namespace ClubManager.Tests
 			Assert.True(loaded.IncludeOptionalExternalMembership);
 			Assert.Equal(2, loaded.Logo.Width);
 			InvoiceDetailsOptionalExternalMembership loadedMapping = (InvoiceDetailsOptionalExternalMembership) loaded.OptionalExternalMembershipMappings[0];
-			Assert.Same(reopened.ClubExternalOrganisations[0], loadedMapping.ExtrernalOrg);
+			Assert.Same(reopened.ClubExternalOrganisations[0], loadedMapping.ExternalOrg);
 			Assert.Equal("junior", loadedMapping.ExternalMembership.MembershipTypeName);
 			Assert.True(loadedMapping.ForAssociatedMember);
 			Assert.Equal(18, loadedMapping.MaximumAge);

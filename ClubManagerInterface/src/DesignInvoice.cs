@@ -698,7 +698,7 @@ namespace ClubManagerInterface
 			this.mainTabs.SelectedIndex = 0;
 			this.mainTabs.Size = new System.Drawing.Size(432, 528);
 			this.mainTabs.TabIndex = 0;
-			this.mainTabs.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
+			this.mainTabs.SelectedIndexChanged += new System.EventHandler(this.mainTabs_SelectedIndexChanged);
 			// 
 			// tpTopTextAndGraphic
 			// 
@@ -1293,8 +1293,8 @@ namespace ClubManagerInterface
 				
 				try
 				{
-					InvoiceDetails invo = (InvoiceDetails)bformatter.Deserialize(stream);
-					DisplayInvoice(invo);
+					InvoiceDetails invoice = (InvoiceDetails)bformatter.Deserialize(stream);
+					DisplayInvoice(invoice);
 					dataNeedsToSave = false;
 				}
 				catch (Exception ex)
@@ -1388,10 +1388,7 @@ namespace ClubManagerInterface
 			
 			string fileName = "";
 			if (fileDialog.ShowDialog() == DialogResult.OK)
-			{
-				string csFilePath = fileDialog.FileName; 
-				fileName = csFilePath;
-			}
+				fileName = fileDialog.FileName;
 
 			this.Cursor = Cursors.WaitCursor;
 			this.Update();
@@ -1656,7 +1653,7 @@ namespace ClubManagerInterface
 			gbCustomPaperSize.Enabled = !selectPaperSize;
 		}
 
-		private void tabControl1_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void mainTabs_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 		
 		}
@@ -1756,7 +1753,7 @@ namespace ClubManagerInterface
 			{				
 				foreach(InvoiceDetailsOptionalExternalMembership item in invoiceDetails.OptionalExternalMembershipMappings)
 				{					
-					if (cbExternalOrgs.Text == item.ExtrernalOrg.OrganisationName && 
+					if (cbExternalOrgs.Text == item.ExternalOrg.OrganisationName && 
 						cbExternalMemberships.Text == item.ExternalMembership.MembershipTypeName )
 					{					
 						membership = item;						

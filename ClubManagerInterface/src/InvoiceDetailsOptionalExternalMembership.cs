@@ -38,7 +38,7 @@ namespace ClubManagerInterface
 		}
 
 
-		public ExternalOrganisation ExtrernalOrg
+		public ExternalOrganisation ExternalOrg
 		{
 			get { return externalOrg; }
 		}
@@ -116,7 +116,7 @@ namespace ClubManagerInterface
 			SerializationInfo si,
 			StreamingContext sc )
 		{
-			int scv = si.GetInt32("classVersion");
+			int version = si.GetInt32("classVersion");
 			this.externalOrg = (ExternalOrganisation) si.GetValue("externalOrg", typeof(ExternalOrganisation));
 			this.externalMembership = (MembershipType) si.GetValue("externalMembership", typeof(MembershipType));
 			this.forPrimaryMember = si.GetBoolean("forPrimaryMember");
@@ -125,7 +125,7 @@ namespace ClubManagerInterface
 			this.maximumAge = si.GetDouble("maximumAge");
 			// Only version 2 and later streams carry the filter key, so asking older ones for it
 			// would throw. They get the same empty filter as a new instance.
-			if (scv >= 2)
+			if (version >= 2)
 				this.membershipTypeFilter = (MembershipTypeFilter) si.GetValue("membershipTypeFilter", typeof(MembershipTypeFilter));
 			else
 				this.membershipTypeFilter = new MembershipTypeFilter(null);

@@ -458,12 +458,12 @@ namespace ClubManagerInterface
 
 		public void ExportClubData(string pathToFile)
 		{
-			XmlSerializer bFormatter = new XmlSerializer(typeof(ClubData));
+			XmlSerializer xmlSerializer = new XmlSerializer(typeof(ClubData));
 			TextWriter stream = new StreamWriter(pathToFile);
 
 			try
 			{
-				bFormatter.Serialize(stream, clubData);
+				xmlSerializer.Serialize(stream, clubData);
 			}
 			finally
 			{

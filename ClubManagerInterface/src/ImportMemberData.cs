@@ -197,9 +197,8 @@ namespace ClubManagerInterface
 
 			//set the Field Header
 			string[] fieldHeaders = TextUtils.SplitCsvLine(headerLine);
-			// The index i becomes FieldID, which picks the value out of every later line. Each
-			// data line must therefore have at least as many columns as the first line, or the
-			// lookup throws.
+			// The index i becomes FieldID, which picks the value out of every later line. A line
+			// with fewer columns leaves the fields of the missing ones unset.
 			for(int i=0; i<fieldHeaders.Length; i++)
 				lstImportData.Items.Add(new ImportField(fieldHeaders[i], i));
 

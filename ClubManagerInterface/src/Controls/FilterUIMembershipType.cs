@@ -121,11 +121,11 @@ namespace ClubManagerInterface.Controls
 		/// </summary>
 		public MembershipTypeFilter UpdateMembershipTypeFilter()
 		{
-			MembershipTypesExtendedCollection mtec = new MembershipTypesExtendedCollection();
+			MembershipTypesExtendedCollection allowedMembershipTypes = new MembershipTypesExtendedCollection();
 			foreach (int index in lbMembershipTypes.SelectedIndices)
-				mtec.Add(allMembershipTypes[index]);
+				allowedMembershipTypes.Add(allMembershipTypes[index]);
 
-			return new MembershipTypeFilter(mtec);
+			return new MembershipTypeFilter(allowedMembershipTypes);
 		}
 	}
 }
